@@ -1,0 +1,33 @@
+using System;
+using System.Windows.Forms;
+using CalreLio.ProjectPublisher.AddIn.Forms.LoadingForm;
+
+namespace CalreLio.ProjectPublisher.AddIn.Controls
+{
+    public partial class LoadingProgressControl : UserControl
+    {
+        private LoadingFormContext _context;
+
+        public LoadingProgressControl()
+        {
+            InitializeComponent();
+        }
+
+        public void SetLoadingContext(LoadingFormContext context)
+        {
+            _context = context;
+        }
+
+        public void SetEmbededMode(bool embeded)
+        {
+            lblProcessing.Visible = !embeded;
+            BorderStyle = embeded ?  BorderStyle.None : BorderStyle.FixedSingle;
+        }
+
+        private void btnCancel_Click(object sender, EventArgs e)
+        {
+            _context?.Cancel();
+            Visible = false;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Threading;
+using System.Threading.Tasks;
+using CalreLio.ProjectPublisher.API.Client.Models;
+
+namespace CalreLio.ProjectPublisher.API.Client.Services
+{
+    public interface IUserService
+    {
+        Task<User> Me(CancellationToken cancellation);
+    }
+}

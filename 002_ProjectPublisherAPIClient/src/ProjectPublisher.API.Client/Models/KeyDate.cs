@@ -1,0 +1,6 @@
+namespace CalreLio.ProjectPublisher.API.Client.Models
+{
+    public class KeyDate : BaseAttributesModel
+    {
+    }
+}

@@ -1,0 +1,47 @@
+using System;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging;
+using CalreLio.ProjectPublisher.API.Client.Exceptions;
+using CalreLio.ProjectPublisher.API.Client.Services;
+using CalreLio.ProjectPublisher.API.Client.Services.Interfaces;
+using ISettingsService = CalreLio.ProjectPublisher.API.Client.Services.Interfaces.ISettingsService;
+
+namespace CalreLio.ProjectPublisher.API.Client;
+
+public static class DependencyExtensions
+{
+    public static void RegisterApiClient(this ServiceCollection services)
+    {
+        services.AddHttpClient("NorneLinApiClient")
+            .ConfigurePrimaryHttpMessageHandler(provider => provider.GetService<RetryHttpMessageHandler>())
+            .ConfigureHttpClientTimeout();
+
+        services.AddTransient<RetryHttpMessageHandler>();
+        services.AddTransient<IUserService, UserService>();
+        services.AddTransient<IProjectService, ProjectService>();
+        services.AddTransient<IResourceService, ResourceService>();
+        services.AddTransient<ITaskService, TaskService>();
+        services.AddTransient<IKeyDateService, KeyDateService>();
+        services.AddTransient<IFieldService, FieldService>();
+        services.AddTransient<IRequestService, RequestService>();
+        services.AddTransient<ISettingsService, SettingsService>();
+    }
+
+    public static IHttpClientBuilder ConfigureHttpClientTimeout(this IHttpClientBuilder builder)
+    {
+        return builder.ConfigureHttpClient(
+            (serviceProvider, httpClient) =>
+            {
+                var retriesCount = 6;
+                var secondRetryDelay = 5;
+                var smartRetryFactor = 1.2;
+                var currentTimeout =
+                    (double) secondRetryDelay * (1 - Math.Pow(smartRetryFactor, retriesCount)) /
+                    (1 - smartRetryFactor) +
+                    retriesCount * RetryHttpMessageHandler.Timeout.TotalSeconds;
+
+                httpClient.Timeout = TimeSpan.FromSeconds(currentTimeout);
+            }
+        );
+    }
+}

@@ -1,0 +1,22 @@
+using System.Threading;
+using System.Threading.Tasks;
+using Microsoft.Extensions.Logging;
+using CalreLio.ProjectPublisher.API.Client.Models;
+using CalreLio.ProjectPublisher.API.Client.Services.Interfaces;
+
+namespace CalreLio.ProjectPublisher.API.Client.Services;
+
+public class SettingsService : BaseService, Interfaces.ISettingsService
+{
+    public SettingsService(ILogger logger, IRequestService requestService, IAuthorizationProvider authorizationProvider)
+        : base(logger, requestService, authorizationProvider)
+    {
+    }
+
+    public async Task<Settings> GetAsync(CancellationToken cancellationToken)
+    {
+        var result = await SendGet<Settings>("settings", cancellationToken);
+        
+        return result;
+    }
+}

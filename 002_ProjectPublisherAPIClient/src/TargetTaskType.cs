@@ -1,0 +1,8 @@
+namespace CalreLio.ProjectPublisher.API.Client.Models.Mutations
+{
+    public enum TargetTaskType
+    {
+        Flexible,
+        FixedUnits
+    }
+}

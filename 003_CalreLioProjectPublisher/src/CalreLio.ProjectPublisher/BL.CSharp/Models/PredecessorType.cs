@@ -1,0 +1,10 @@
+namespace CalreLio.ProjectPublisher.BL.Models
+{
+	public enum PredecessorType
+	{
+		FS,
+		SF,
+		SS,
+		FF
+	}
+}

@@ -1,0 +1,8 @@
+namespace CalreLio.ProjectPublisher.BL.Models
+{
+    public enum PublishMode
+    {
+        Import,
+        Link
+    }
+}

@@ -1,0 +1,9 @@
+namespace CalreLio.ProjectPublisher.BL.Models
+{
+	public enum TaskPublishStatus
+	{
+		Success,
+		Skipped,
+		Failed
+	}
+}

@@ -1,0 +1,9 @@
+namespace CalreLio.ProjectPublisher.BL.Services
+{
+    public interface IEncryptionService
+    {
+        byte[] Encrypt(byte[] bytes);
+
+        byte[] Decrypt(byte[] encryptedBytes);
+    }
+}

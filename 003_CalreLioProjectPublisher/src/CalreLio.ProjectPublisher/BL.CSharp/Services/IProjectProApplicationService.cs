@@ -1,0 +1,10 @@
+using Microsoft.Office.Interop.MSProject;
+
+namespace CalreLio.ProjectPublisher.BL.Services
+{
+    public interface IProjectProApplicationService
+    {
+        Application GetCurrentProjectProApplication();
+        int GetLocale();
+    }
+}
