@@ -4,6 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using CalreLio.ProjectPublisher.API.Client.Models;
 using CalreLio.ProjectPublisher.API.Client.Models.Mutations;
+using Task = System.Threading.Tasks.Task;
 
 namespace CalreLio.ProjectPublisher.API.Client.Services
 {

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using Microsoft.Extensions.Logging;
 using CalreLio.ProjectPublisher.API.Client.Models;
 using CalreLio.ProjectPublisher.API.Client.Models.Mutations;
+using Task = System.Threading.Tasks.Task;
 
 namespace CalreLio.ProjectPublisher.API.Client.Services;
 

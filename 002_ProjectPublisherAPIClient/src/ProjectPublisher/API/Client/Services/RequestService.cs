@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using CalreLio.ProjectPublisher.API.Client.Exceptions;
 using CalreLio.ProjectPublisher.API.Client.Models;
+using Task = System.Threading.Tasks.Task;
 
 namespace CalreLio.ProjectPublisher.API.Client.Services;
 
