@@ -1,12 +1,20 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using CalreLio.ProjectPublisher.API.Client;
 using CalreLio.ProjectPublisher.API.Client.Models;
 using CalreLio.ProjectPublisher.API.Client.Services;
 using CalreLio.ProjectPublisher.API.Client.Services.Interfaces;
+using CalreLio.ProjectPublisher.BL.Services;
+using CalreLio.ProjectPublisher.BL.Services.Interfaces;
+using Microsoft.Office.Interop.MSProject;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
+using MSProjectStandIn;
+using Newtonsoft.Json.Linq;
 using PpmExpressApi;
 using Xunit;
 
@@ -29,8 +37,68 @@ namespace CalreLio.ProjectPublisher.Tests
         }
     }
 
+    internal class RecordedProgress : IProgressService
+    {
+        public List<string> Messages { get; } = new List<string>();
+
+        public void SetProgress(string message, int? progress = null)
+        {
+            lock (Messages)
+            {
+                Messages.Add(message);
+            }
+        }
+    }
+
+    internal class GivenApplication : IProjectProApplicationService
+    {
+        private readonly Application _application;
+
+        public GivenApplication(Application application)
+        {
+            _application = application;
+        }
+
+        public Application GetCurrentProjectProApplication() => _application;
+
+        public int GetLocale() => _application.LocaleID();
+    }
+
     internal static class TestSupport
     {
+        public static JObject SamplePlan()
+        {
+            var plan = JObject.Parse(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "OfficeMove.plan.json")));
+            plan["guid"] = Guid.NewGuid().ToString("B");
+            return plan;
+        }
+
+        public static ServiceProvider Publisher(PpmExpressServer server, JObject plan, IProgressService progress)
+        {
+            var services = new ServiceCollection();
+            services.RegisterApiClient();
+            services.AddSingleton<ILogger>(NullLogger.Instance);
+            services.AddSingleton<IFileStorageService, IsolatedStorageFileService>();
+            services.AddSingleton<IEncryptionService, EncryptionService>();
+            services.AddSingleton<CredentialService>();
+            services.AddSingleton<ICredentialService>(provider => provider.GetService<CredentialService>());
+            services.AddSingleton<IApiCredentialService>(provider => provider.GetService<CredentialService>());
+            services.AddTransient<IWebAppService, WebAppService>();
+            services.AddTransient<IAuthorizationProvider, ApiAuthorizationProvider>();
+            services.AddSingleton<IProjectProApplicationService>(new GivenApplication(new PlanApplication(new PlanProject(plan))));
+            services.AddSingleton(progress);
+            services.AddTransient<ISourceProjectService, SourceProjectService>();
+            services.AddTransient<ITargetProjectService, TargetProjectService>();
+            services.AddTransient<ITargetResourceService, TargetResourceService>();
+            services.AddTransient<ITargetFieldService, TargetFieldService>();
+            services.AddTransient<ITargetSettingsService, TargetSettingsService>();
+            services.AddTransient<ImportService>();
+            services.AddTransient<PublishService>();
+            var provider = services.BuildServiceProvider();
+            provider.GetRequiredService<ICredentialService>().SetCredential(Credential(server));
+            return provider;
+        }
+
         public static PpmExpressServer StartServer()
         {
             var server = new PpmExpressServer(PpmExpressServer.FreePort());

@@ -9,7 +9,6 @@ namespace Microsoft.Office.Interop.MSProject
 	[Guid("00020AFF-0000-0000-C000-000000000046")]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	[DefaultMember("Name")]
-	[TypeIdentifier]
 	public interface _MSProject
 	{
 		[DispId(5002)]

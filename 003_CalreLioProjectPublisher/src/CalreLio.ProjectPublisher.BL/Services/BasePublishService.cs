@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using CalreLio.ProjectPublisher.API.Client.Exceptions;
 using CalreLio.ProjectPublisher.API.Client.Models;
 using CalreLio.ProjectPublisher.API.Client.Models.Mutations;
-using CalreLio.ProjectPublisher.API.Client.Models.Mutations.ReList;
 using CalreLio.ProjectPublisher.API.Client.Services;
 using CalreLio.ProjectPublisher.BL.FieldMappingConverters;
 using CalreLio.ProjectPublisher.BL.Models;
@@ -15,6 +14,7 @@ using System.Data;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 
 namespace CalreLio.ProjectPublisher.BL.Services
 {

@@ -65,7 +65,7 @@ namespace CalreLio.ProjectPublisher.BL.Services
 
         private IsolatedStorageFile GetStorage()
         {
-            if (Debugger.IsAttached)
+            if (Debugger.IsAttached || AppDomain.CurrentDomain.ApplicationIdentity == null)
             {
                 return IsolatedStorageFile.GetUserStoreForAssembly();
             }
@@ -75,7 +75,10 @@ namespace CalreLio.ProjectPublisher.BL.Services
 
         public string[] Search(string pattern)
         {
-            throw new NotSupportedException();
+            using (var storage = GetStorage())
+            {
+                return storage.GetFileNames(pattern);
+            }
         }
     }
 }

@@ -277,7 +277,7 @@ namespace CalreLio.ProjectPublisher.BL.Services
                 IsActive = task.Active,
                 IsSummary = task.Summary,
                 TaskType = taskType,
-                EffortDriven = taskType == TargetTaskType.ASSIGNMENT ? GetEffortDriven(task) : (bool?)null
+                EffortDriven = taskType == TargetTaskType.FixedUnits ? GetEffortDriven(task) : (bool?)null
             };
 
             if (subprojectTaskId != null && task.OutlineLevel <= 1)
@@ -417,13 +417,13 @@ namespace CalreLio.ProjectPublisher.BL.Services
             try
             {
                 return task.Type == PjTaskFixedType.pjFixedUnits
-                    ? TargetTaskType.ASSIGNMENT
-                    : TargetTaskType.ACTIVITY;
+                    ? TargetTaskType.FixedUnits
+                    : TargetTaskType.Flexible;
             }
             catch
             {
                 _logger.LogWarning("Unable to get the task type of task \"{taskName}\" ({taskId})", task.Name, task.UniqueID);
-                return TargetTaskType.ACTIVITY;
+                return TargetTaskType.Flexible;
             }
         }
 

@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 namespace Microsoft.Office.Interop.MSProject
 {
 	[Guid("ADB236E0-119D-11D0-A533-00A0C904DE55")]
-	[TypeIdentifier("a7107640-94df-1068-855e-00dd01075445", "Microsoft.Office.Interop.MSProject.PjTaskFixedType")]
 	public enum PjTaskFixedType
 	{
 		pjFixedUnits,
@@ -16,7 +15,6 @@ namespace Microsoft.Office.Interop.MSProject
 	}
 	
 	[Guid("0228AF86-6E03-11D2-820F-00C04FB6F3DB")]
-	[TypeIdentifier("a7107640-94df-1068-855e-00dd01075445", "Microsoft.Office.Interop.MSProject.PjResourceTypes")]
 	public enum PjResourceTypes
 	{
 		pjResourceTypeWork,
@@ -24,7 +22,6 @@ namespace Microsoft.Office.Interop.MSProject
 		pjResourceTypeCost
 	}
 	
-	[TypeIdentifier]
 	[Guid("000C0C41-0000-0000-C000-000000000046")]
 	[DefaultMember("UniqueID")]
 	[ComImport]
@@ -88,7 +85,6 @@ namespace Microsoft.Office.Interop.MSProject
 		}
 	}
 
-	[TypeIdentifier]
 	[Guid("000C0C42-0000-0000-C000-000000000046")]
 	[DefaultMember("Item")]
 	[ComImport]
@@ -100,7 +96,6 @@ namespace Microsoft.Office.Interop.MSProject
 		new IEnumerator GetEnumerator();
 	}
 	
-	[TypeIdentifier]
 	[Guid("00020B1C-0000-0000-C000-000000000046")]
 	[ComImport]
 	public interface Subproject
@@ -129,7 +124,6 @@ namespace Microsoft.Office.Interop.MSProject
 		}
 	}
 
-	[TypeIdentifier]
 	[Guid("00020B1B-0000-0000-C000-000000000046")]
 	[DefaultMember("Item")]
 	[ComImport]
@@ -141,11 +135,10 @@ namespace Microsoft.Office.Interop.MSProject
 		new IEnumerator GetEnumerator();
 	}
 
-	[TypeIdentifier]
 	[Guid("000C0C3F-0000-0000-C000-000000000046")]
 	[DefaultMember("UniqueID")]
 	[ComImport]
-	public interface Task
+	public partial interface Task
 	{
 		[DispId(188743694)]
 		string Name
@@ -184,7 +177,7 @@ namespace Microsoft.Office.Interop.MSProject
 		}
 
 		[DispId(188743712)]
-		object PercentComplete
+		dynamic PercentComplete
 		{
 			[MethodImpl(MethodImplOptions.InternalCall)]
 			[DispId(188743712)]
@@ -198,7 +191,7 @@ namespace Microsoft.Office.Interop.MSProject
 		}
 
 		[DispId(188743715)]
-		object Start
+		dynamic Start
 		{
 			[MethodImpl(MethodImplOptions.InternalCall)]
 			[DispId(188743715)]
@@ -212,7 +205,7 @@ namespace Microsoft.Office.Interop.MSProject
 		}
 
 		[DispId(188743716)]
-		object Finish
+		dynamic Finish
 		{
 			[MethodImpl(MethodImplOptions.InternalCall)]
 			[DispId(188743716)]
@@ -246,7 +239,7 @@ namespace Microsoft.Office.Interop.MSProject
 		}
 
 		[DispId(188743772)]
-		object Summary
+		dynamic Summary
 		{
 			[MethodImpl(MethodImplOptions.InternalCall)]
 			[DispId(188743772)]
@@ -345,7 +338,7 @@ namespace Microsoft.Office.Interop.MSProject
 		}
 
 		[DispId(188744959)]
-		object Active
+		dynamic Active
 		{
 			[MethodImpl(MethodImplOptions.InternalCall)]
 			[DispId(188744959)]
@@ -387,7 +380,6 @@ namespace Microsoft.Office.Interop.MSProject
 		}
 	}
 
-	[TypeIdentifier]
 	[Guid("000C0C40-0000-0000-C000-000000000046")]
 	[ComImport]
 	public interface Tasks : IEnumerable

@@ -12,7 +12,7 @@ namespace CalreLio.ProjectPublisher.BL.FieldMappingConverters
 
             if (sourceValue.Type == SourceFieldType.Duration)
             {
-                convertedValue = Math.Round((decimal)((int)sourceValue.Value * 1 / 480.0), 2);
+                convertedValue = Math.Round((decimal)((sourceValue.Value is DurationValue c ? c.Hours : (int)sourceValue.Value) * 1 / 480.0), 2);
                 result = true;
             }
             else if (sourceValue.Type == SourceFieldType.Work)

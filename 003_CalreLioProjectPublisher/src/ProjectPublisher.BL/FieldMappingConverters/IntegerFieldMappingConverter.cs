@@ -12,7 +12,7 @@ namespace CalreLio.ProjectPublisher.BL.FieldMappingConverters
 
             if (sourceValue.Type == SourceFieldType.Duration)
             {
-                convertedValue = (int)(((int)sourceValue.Value) * 1 / 480.0);
+                convertedValue = (int)((sourceValue.Value is DurationValue c ? c.Hours : (int)sourceValue.Value) * 1 / 480.0);
                 result = true;
             }
             else if (sourceValue.Type == SourceFieldType.Work)

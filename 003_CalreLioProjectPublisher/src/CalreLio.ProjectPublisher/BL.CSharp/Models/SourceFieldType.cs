@@ -15,5 +15,6 @@ namespace CalreLio.ProjectPublisher.BL.Models
         AccrueAt,
         StatusType,
         EarnedValueMethod,
+        Unknown,
     }
 }

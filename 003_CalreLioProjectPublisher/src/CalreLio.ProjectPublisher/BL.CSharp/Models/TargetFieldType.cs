@@ -22,5 +22,8 @@ namespace CalreLio.ProjectPublisher.BL.Models
         Tags,
         DateTime,
         UniversalDateTime,
+        Choice,
+        Calendar,
+        Image,
     }
 }

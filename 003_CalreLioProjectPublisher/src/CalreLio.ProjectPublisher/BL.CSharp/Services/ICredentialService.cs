@@ -2,6 +2,7 @@ using System.Threading.Tasks;
 using CalreLio.ProjectPublisher.API.Client.Models;
 using System.Threading;
 using CalreLio.ProjectPublisher.API.Client.Services.Interfaces;
+using Task = System.Threading.Tasks.Task;
 
 namespace CalreLio.ProjectPublisher.BL.Services
 {

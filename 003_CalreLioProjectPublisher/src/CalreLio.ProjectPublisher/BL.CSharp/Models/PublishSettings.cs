@@ -1,0 +1,7 @@
+namespace CalreLio.ProjectPublisher.BL.Models
+{
+    public class PublishSettings
+    {
+        public bool SetProjectDates { get; set; }
+    }
+}

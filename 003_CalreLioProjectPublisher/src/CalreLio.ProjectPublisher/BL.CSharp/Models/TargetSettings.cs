@@ -1,0 +1,7 @@
+namespace CalreLio.ProjectPublisher.BL.Models
+{
+    public class TargetSettings
+    {
+        public string Timezone { get; set; }
+    }
+}
