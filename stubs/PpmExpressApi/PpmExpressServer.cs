@@ -128,9 +128,10 @@ namespace PpmExpressApi
                 (status, reply) = (400, new JObject { ["errorMessage"] = "The request body is not valid JSON: " + error.Message });
             }
 
-            var bytes = reply == null ? new byte[0] : Encoding.UTF8.GetBytes(reply.ToString(Formatting.None));
+            var page = reply?.Type == JTokenType.String;
+            var bytes = reply == null ? new byte[0] : Encoding.UTF8.GetBytes(page ? (string)reply : reply.ToString(Formatting.None));
             context.Response.StatusCode = status;
-            context.Response.ContentType = "application/json";
+            context.Response.ContentType = page ? "text/html; charset=utf-8" : "application/json";
             context.Response.ContentLength64 = bytes.Length;
             context.Response.OutputStream.Write(bytes, 0, bytes.Length);
             context.Response.Close();
@@ -149,6 +150,11 @@ namespace PpmExpressApi
                 }
 
                 return (200, new JObject { ["apiUrl"] = WebUrl + "/api", ["oDataUrl"] = WebUrl + "/odata" });
+            }
+
+            if (path.Length == 4 && Is(path[0], Region) && Is(path[1], "@" + TenantName) && Is(path[2], "projects") && method == "GET")
+            {
+                return (200, Tenant.ProjectPage(path[3]));
             }
 
             if (path.Length < 4 || !Is(path[0], "api") || !Is(path[2], "v1.0"))

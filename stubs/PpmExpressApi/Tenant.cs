@@ -445,6 +445,22 @@ namespace PpmExpressApi
             return new JObject { ["id"] = keyDate["id"], ["attributes"] = attributes };
         }
 
+        public string ProjectPage(string projectId)
+        {
+            var project = GetProject(projectId);
+            var rows = GetTasks(projectId).Select(t => $"<tr><td>{Html(t["attributes"]["WBS"])}</td><td>{Html(t["attributes"]["Name"])}</td>"
+                + $"<td>{Html(t["attributes"]["StartDate"])}</td><td>{Html(t["attributes"]["DueDate"])}</td><td>{Html(t["sourceType"])}</td></tr>");
+
+            return $"<html><head><title>{Html(project["attributes"]["Name"])}</title></head><body><h1>{Html(project["attributes"]["Name"])}</h1>"
+                + "<table><tr><th>WBS</th><th>Name</th><th>Start Date</th><th>Due Date</th><th>Source</th></tr>"
+                + string.Concat(rows) + "</table></body></html>";
+        }
+
+        private static string Html(JToken value)
+        {
+            return System.Net.WebUtility.HtmlEncode(value?.ToString() ?? string.Empty);
+        }
+
         private JObject GetResource(Guid id)
         {
             return Resources.FirstOrDefault(r => (Guid)r["id"] == id)

@@ -14,6 +14,7 @@ using CalreLio.ProjectPublisher.API.Client.Models;
 using CalreLio.ProjectPublisher.API.Client.Services;
 using CalreLio.ProjectPublisher.BL.Models;
 using CalreLio.ProjectPublisher.BL.Services;
+using Task = System.Threading.Tasks.Task;
 
 namespace CalreLio.ProjectPublisher.AddIn.Forms
 {
@@ -694,7 +695,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms
 
         private bool IsMppFileIntegrationEnabled()
         {
-            return _currentUser == null || _currentUser.Integrations.HasFlag(PPMIntegrations.MppFile);
+            return _currentUser == null || _currentUser.Integrations.HasFlag(PPMIntegrations.MPPFile);
         }
     }
 }

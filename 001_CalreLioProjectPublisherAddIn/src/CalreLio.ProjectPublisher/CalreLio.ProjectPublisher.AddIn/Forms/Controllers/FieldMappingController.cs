@@ -74,7 +74,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
         {
             var currentMappings = GetFieldMapping();
 
-            if (Mode == PublishMode.MpxjMap)
+            if (Mode == PublishMode.Link)
             {
                 currentMappings = currentMappings.Where(_ => TaskFields.TargetBaselineFields.All(__ => __.Key != _.TargetKey)).ToList();
             }
@@ -394,14 +394,14 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
 
         private void LlTaskFieldMappingDescription_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            System.Diagnostics.Process.Start("https://help.example/project-publisher/2311717");
+            System.Diagnostics.Process.Start(Consts.FieldMappingHelpUrl);
         }
 
         private void BindFieldMappings()
         {
             IEnumerable<FieldMapping> source = _fieldMappings;
             
-            if (Mode == PublishMode.MpxjMap)
+            if (Mode == PublishMode.Link)
             {
                 source = source.Where(_ => TaskFields.TargetBaselineFields.All(__ => __.Key != _.TargetKey));
             }
@@ -433,7 +433,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
         private void BindTargetFields()
         {
             IEnumerable<TargetField> source = _targetFields;
-            if (Mode == PublishMode.MpxjMap)
+            if (Mode == PublishMode.Link)
             {
                 source = source.Where(_ => TaskFields.TargetBaselineFields.All(__ => __.Key != _.Key));
             }

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using CalreLio.ProjectPublisher.AddIn.Forms.LoadingForm;
+using static CalreLio.ProjectPublisher.AddIn.Forms.LoadingForm;
 
 namespace CalreLio.ProjectPublisher.AddIn.Controls
 {

@@ -55,7 +55,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
             targetResourceList.Insert(1,
                 new TargetResource
                 {
-                    Id = Consts.ResourceToCreateId, Name = "<<< Create resource >>>",
+                    Id = BL.Consts.ResourceToCreateId, Name = "<<< Create resource >>>",
                     Email = string.Empty
                 });
 
@@ -123,7 +123,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
             var mapping = GetMapping();
             foreach (var map in mapping.Where(x => x.TargetId == null || x.TargetId == Guid.Empty))
             {
-                map.TargetId = Consts.ResourceToCreateId;
+                map.TargetId = BL.Consts.ResourceToCreateId;
                 map.TargetName = "Create resource";
             }
 
