@@ -144,6 +144,35 @@ namespace CalreLio.ProjectPublisher.Tests
         }
 
         [Fact]
+        public async Task InsertedSubprojectTasksAndResourcesAreRead()
+        {
+            var plan = TestSupport.SamplePlan();
+            plan["tasks"] = new JArray(new JObject { ["name"] = "Fit-out", ["subproject"] = "FitOut.mpp" }, new JObject { ["name"] = "Handover", ["predecessors"] = "1" });
+            plan["subprojects"] = new JArray(new JObject
+            {
+                ["path"] = "FitOut.mpp",
+                ["plan"] = new JObject
+                {
+                    ["name"] = "FitOut.mpp",
+                    ["resources"] = new JArray(new JObject { ["name"] = "ANN LEE" }, new JObject { ["name"] = "Cy Electric", ["email"] = "cy@example.com" }),
+                    ["tasks"] = new JArray(new JObject { ["name"] = "Wiring", ["outlineLevel"] = 1 }, new JObject { ["name"] = "Sockets", ["outlineLevel"] = 2 })
+                }
+            });
+            List<SourceTask> tasks;
+            List<SourceResource> resources;
+            using (var server = TestSupport.StartServer())
+            {
+                var sourceProjects = TestSupport.Publisher(server, plan, new RecordedProgress()).GetRequiredService<ISourceProjectService>();
+                tasks = await sourceProjects.GetCurrentProjectTasks(default);
+                resources = sourceProjects.GetCurrentProjectResources();
+            }
+
+            Assert.Equal(new[] { "Office Move", "Fit-out", "Wiring", "Sockets", "Handover" }, tasks.Select(t => t.Name));
+            Assert.Equal(new Guid?[] { tasks[1].Id, tasks[2].Id, tasks[0].Id }, tasks.Skip(2).Select(t => t.ParentId));
+            Assert.Equal(new[] { "Ann Lee", "Bob Stone", "Cy Electric", "Moving Van" }, resources.Select(r => r.Name));
+        }
+
+        [Fact]
         public void DurationTextIsWorkingTime()
         {
             var parsed = new[] { "3d", "2 wks", "4.5 hours", "90 mins", "1 mo", "5 days?", "3 edays", "ten days" }

@@ -200,10 +200,15 @@ namespace CalreLio.ProjectPublisher.Tests
             var created = mapping.Select(m => m.TargetId).ToList();
             Ui.Answer("Yes");
             Control<LinkLabel>("llClear").ClickLink();
+            _form.ValidateResourceMappings();
+            mapping[0].TargetId = (Guid)ann["id"];
+            _form.ValidateResourceMappings();
 
+            Assert.Equal(new[] { Messages.MessageBoxEmptyResourceMapping, Messages.MessageBoxIncompleteResourceMapping }, Ui.MessageBoxTexts.Skip(1));
+            Assert.Equal(0, Control<TabControl>("tabWizard").SelectedIndex);
             Assert.Equal(new Guid?[] { (Guid)ann["id"], (Guid)bob["id"], Guid.Empty }, autoMapped);
             Assert.Equal(new Guid?[] { (Guid)ann["id"], (Guid)bob["id"], BL.Consts.ResourceToCreateId }, created);
-            Assert.All(mapping, m => Assert.Null(m.TargetId));
+            Assert.Equal(new Guid?[] { (Guid)ann["id"], null, null }, mapping.Select(m => m.TargetId));
         });
 
         [Fact]
@@ -212,6 +217,9 @@ namespace CalreLio.ProjectPublisher.Tests
             OpenWizard();
             ToFieldMapping("Fields");
 
+            typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(Control<DataGridView>("gvFieldMappings"), new object[] { new DataGridViewCellMouseEventArgs(0, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)) });
+            var sorted = FieldRows().Select(m => m.SourceName).ToList();
             Control<LinkLabel>("llAdd").ClickLink();
             var added = FieldRows().Count;
             RemoveFieldMapping("WBS");
@@ -219,6 +227,7 @@ namespace CalreLio.ProjectPublisher.Tests
             Ui.Answer("OK");
             Control<LinkLabel>("llReset").ClickLink();
 
+            Assert.Equal(sorted.OrderBy(n => n), sorted);
             Assert.Equal(12, added);
             Assert.DoesNotContain("WBS", afterDelete);
             Assert.Equal(11, afterDelete.Count);
