@@ -6,10 +6,10 @@ using System.Threading.Tasks;
 using CalreLio.ProjectPublisher.API.Client;
 using CalreLio.ProjectPublisher.API.Client.Models;
 using CalreLio.ProjectPublisher.API.Client.Services;
+using CalreLio.ProjectPublisher.AddIn.Services;
 using CalreLio.ProjectPublisher.API.Client.Services.Interfaces;
 using CalreLio.ProjectPublisher.BL.Services;
 using CalreLio.ProjectPublisher.BL.Services.Interfaces;
-using Microsoft.Office.Interop.MSProject;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
@@ -50,20 +50,6 @@ namespace CalreLio.ProjectPublisher.Tests
         }
     }
 
-    internal class GivenApplication : IProjectProApplicationService
-    {
-        private readonly Application _application;
-
-        public GivenApplication(Application application)
-        {
-            _application = application;
-        }
-
-        public Application GetCurrentProjectProApplication() => _application;
-
-        public int GetLocale() => _application.LocaleID();
-    }
-
     internal static class TestSupport
     {
         public static JObject SamplePlan()
@@ -85,7 +71,7 @@ namespace CalreLio.ProjectPublisher.Tests
             services.AddSingleton<IApiCredentialService>(provider => provider.GetService<CredentialService>());
             services.AddTransient<IWebAppService, WebAppService>();
             services.AddTransient<IAuthorizationProvider, ApiAuthorizationProvider>();
-            services.AddSingleton<IProjectProApplicationService>(new GivenApplication(new PlanApplication(new PlanProject(plan))));
+            services.AddSingleton<IProjectProApplicationService>(new ProjectProApplicationService(new PlanApplication(new PlanProject(plan))));
             services.AddSingleton(progress);
             services.AddTransient<ISourceProjectService, SourceProjectService>();
             services.AddTransient<ITargetProjectService, TargetProjectService>();
