@@ -43,23 +43,27 @@ namespace CalreLio.ProjectPublisher.AddIn.Helpers
                 }
             }
 
-            using (var connectForm = new ConnectForm(credential?.TenantInfo) { Error = error })
+            while (true)
             {
-                while (connectForm.ShowDialog() == DialogResult.OK)
+                using (var connectForm = new ConnectForm(credential?.TenantInfo) { Error = error })
                 {
-                    credential = connectForm.Credential;
-                    _credentialService.SetCredential(credential);
-
-                    connectForm.Error = await CheckConnection(credential, cancellation);
-                    if (credential.User != null)
+                    if (connectForm.ShowDialog() != DialogResult.OK)
                     {
-                        await _credentialService.Save(credential, cancellation);
-                        return credential;
+                        return null;
                     }
+
+                    credential = connectForm.Credential;
+                }
+
+                _credentialService.SetCredential(credential);
+                error = await CheckConnection(credential, cancellation);
+
+                if (error == null)
+                {
+                    await _credentialService.Save(credential, cancellation);
+                    return credential;
                 }
             }
-
-            return null;
         }
 
         public async Task OpenProject(Guid projectId, CancellationToken cancellation)
