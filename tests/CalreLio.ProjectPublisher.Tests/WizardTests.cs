@@ -221,16 +221,15 @@ namespace CalreLio.ProjectPublisher.Tests
                 .Invoke(Control<DataGridView>("gvFieldMappings"), new object[] { new DataGridViewCellMouseEventArgs(0, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)) });
             var sorted = FieldRows().Select(m => m.SourceName).ToList();
             Control<LinkLabel>("llAdd").ClickLink();
-            var added = FieldRows().Count;
-            RemoveFieldMapping("WBS");
+            var added = FieldRows().Select(m => m.SourceName).ToList();
+            RemoveFieldMapping(string.Empty);
             var afterDelete = FieldRows().Select(m => m.SourceName).ToList();
             Ui.Answer("OK");
             Control<LinkLabel>("llReset").ClickLink();
 
             Assert.Equal(sorted.OrderBy(n => n), sorted);
-            Assert.Equal(12, added);
-            Assert.DoesNotContain("WBS", afterDelete);
-            Assert.Equal(11, afterDelete.Count);
+            Assert.Equal(sorted.Append(string.Empty), added);
+            Assert.Equal(sorted, afterDelete);
             Assert.Equal(Get<ISourceProjectService>().GetDefaultFieldMappings().Select(m => m.SourceName), FieldRows().Select(m => m.SourceName));
         });
 

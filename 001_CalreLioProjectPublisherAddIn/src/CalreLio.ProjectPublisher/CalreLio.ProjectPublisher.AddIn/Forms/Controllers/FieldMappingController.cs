@@ -451,7 +451,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
             _gvFields.DataSource = null;
             if (currentMappings.Count > 0)
             {
-                _gvFields.DataSource = currentMappings;
+                _gvFields.DataSource = currentMappings.ToList();
             }
 
             sortOrders.ForEach(e => e.Column.HeaderCell.SortGlyphDirection = e.SortGlyphDirection);
