@@ -40,7 +40,7 @@ namespace PpmExpressApi
                 Field("RemainingWork", "Remaining Work", "Decimal"),
                 Field("OriginalEstimate", "Original Estimate", "Decimal"),
                 Field("AssignedTo", "Assigned To", "Resource"),
-                Field("IsMilestone", "Is Milestone", "Flag"),
+                Field("IsMilestone", "Is Milestone", "Text"),
                 Field("WBS", "WBS", "Text"),
                 Field("Predecessor", "Predecessor", "Predecessor"),
                 Field("Type", "Type", "Text"),

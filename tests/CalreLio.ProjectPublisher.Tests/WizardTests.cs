@@ -250,7 +250,7 @@ namespace CalreLio.ProjectPublisher.Tests
 
             var faults = new List<(Action, string)>
             {
-                (() => { }, Messages.MessageBoxEmptyTaskMapping),
+                (() => Edit(1, string.Empty), Messages.MessageBoxEmptyTaskMapping),
                 (() => { Edit(0, "Start"); Edit(1, "Tags"); },
                     string.Format(Messages.InvalidMappingText, string.Format(Messages.MessageBoxDuplicateSourceField, "Start", "Tags"))),
                 (() => { Edit(0, "Text1"); Edit(1, "WBS"); },
@@ -277,14 +277,15 @@ namespace CalreLio.ProjectPublisher.Tests
         {
             OpenWizard();
             ToFieldMapping("Office Move");
-            RemoveFieldMapping("Milestone");
 
             Control<Button>("btnNext").PerformClick();
             Ui.Until(() => Control<Label>("lblProgress").Text != "Importing...");
 
             var project = _server.Tenant.Projects.Single();
+            var tasks = _server.Tenant.GetTasks((string)project["id"]);
             Assert.Equal("Completed", Control<Label>("lblProgress").Text);
-            Assert.Equal(6, _server.Tenant.GetTasks((string)project["id"]).Count);
+            Assert.Equal(6, tasks.Count);
+            Assert.Equal(new[] { "Keys handed over" }, tasks.Where(t => (string)t["attributes"]["IsMilestone"] == "True").Select(t => (string)t["attributes"]["Name"]));
             Assert.Equal(3, _server.Tenant.Resources.Count);
             Assert.Contains("6 of 7 tasks successfully created.", Control<TextBox>("txtProgressMessages").Lines);
             Assert.Equal(100, Control<ProgressBar>("pbPublish").Value);
@@ -297,7 +298,7 @@ namespace CalreLio.ProjectPublisher.Tests
             var bin = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
             var opened = Path.Combine(bin, "opened.txt");
             Directory.CreateDirectory(bin);
-            File.WriteAllText(Path.Combine(bin, "xdg-open"), $"#!/bin/sh\necho \"$1\" > {opened}\n");
+            File.WriteAllText(Path.Combine(bin, "xdg-open"), $"#!/bin/sh\necho \"$1\" >> {opened}\n");
             System.Diagnostics.Process.Start("chmod", $"+x {bin}/xdg-open").WaitForExit();
             var path = Environment.GetEnvironmentVariable("PATH");
             Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
@@ -307,15 +308,15 @@ namespace CalreLio.ProjectPublisher.Tests
                 OpenWizard();
                 Control<ComboBox>("ddlPublishMode").SelectedIndex = (int)PublishMode.Link;
                 ToFieldMapping("Office Move");
-                RemoveFieldMapping("Milestone");
+                Control<LinkLabel>("llTaskFieldMappingDescription").ClickLink();
                 Control<Button>("btnNext").PerformClick();
                 Ui.Until(() => Control<Label>("lblProgress").Text == "Completed");
 
                 Control<Button>("btnBack").PerformClick();
-                Ui.Until(() => File.Exists(opened) && File.ReadAllText(opened).Length > 0);
+                Ui.Until(() => File.Exists(opened) && File.ReadAllLines(opened).Length == 2);
 
                 var project = _server.Tenant.Projects.Single();
-                Assert.Equal($"{_server.WebUrl}/local/@demo/projects/{project["id"]}", File.ReadAllText(opened).Trim());
+                Assert.Equal(new[] { Consts.FieldMappingHelpUrl, $"{_server.WebUrl}/local/@demo/projects/{project["id"]}" }, File.ReadAllLines(opened));
                 Assert.Equal("MppFile", (string)_server.Tenant.GetTasks((string)project["id"]).First()["sourceType"]);
             }
             finally

@@ -70,15 +70,18 @@ namespace CalreLio.ProjectPublisher.AddIn.Helpers
         {
             var tenantInfo = (await _credentialService.GetCredential(cancellation)).TenantInfo;
 
-            var projectUrl = $"{tenantInfo.WebUrl}/{tenantInfo.Region}/@{tenantInfo.Tenant}/projects/{projectId}";
+            OpenUrl($"{tenantInfo.WebUrl}/{tenantInfo.Region}/@{tenantInfo.Tenant}/projects/{projectId}");
+        }
 
+        public static void OpenUrl(string url)
+        {
             if (Environment.OSVersion.Platform == PlatformID.Unix)
             {
-                Process.Start("xdg-open", projectUrl);
+                Process.Start("xdg-open", url);
             }
             else
             {
-                Process.Start(projectUrl);
+                Process.Start(url);
             }
         }
 

@@ -1,4 +1,5 @@
 using Microsoft.Extensions.Logging;
+using CalreLio.ProjectPublisher.AddIn.Helpers;
 using CalreLio.ProjectPublisher.AddIn.Resources;
 using CalreLio.ProjectPublisher.BL;
 using CalreLio.ProjectPublisher.BL.Models;
@@ -394,7 +395,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
 
         private void LlTaskFieldMappingDescription_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            System.Diagnostics.Process.Start(Consts.FieldMappingHelpUrl);
+            UIHelper.OpenUrl(Consts.FieldMappingHelpUrl);
         }
 
         private void BindFieldMappings()
