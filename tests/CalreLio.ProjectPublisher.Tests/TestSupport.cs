@@ -6,10 +6,9 @@ using System.Threading.Tasks;
 using CalreLio.ProjectPublisher.API.Client;
 using CalreLio.ProjectPublisher.API.Client.Models;
 using CalreLio.ProjectPublisher.API.Client.Services;
-using CalreLio.ProjectPublisher.AddIn.Services;
+using CalreLio.ProjectPublisher.AddIn;
 using CalreLio.ProjectPublisher.API.Client.Services.Interfaces;
 using CalreLio.ProjectPublisher.BL.Services;
-using CalreLio.ProjectPublisher.BL.Services.Interfaces;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
@@ -61,25 +60,8 @@ namespace CalreLio.ProjectPublisher.Tests
 
         public static ServiceProvider Publisher(PpmExpressServer server, JObject plan, IProgressService progress)
         {
-            var services = new ServiceCollection();
-            services.RegisterApiClient();
-            services.AddSingleton<ILogger>(NullLogger.Instance);
-            services.AddSingleton<IFileStorageService, IsolatedStorageFileService>();
-            services.AddSingleton<IEncryptionService, EncryptionService>();
-            services.AddSingleton<CredentialService>();
-            services.AddSingleton<ICredentialService>(provider => provider.GetService<CredentialService>());
-            services.AddSingleton<IApiCredentialService>(provider => provider.GetService<CredentialService>());
-            services.AddTransient<IWebAppService, WebAppService>();
-            services.AddTransient<IAuthorizationProvider, ApiAuthorizationProvider>();
-            services.AddSingleton<IProjectProApplicationService>(new ProjectProApplicationService(new PlanApplication(new PlanProject(plan))));
+            var services = ThisAddIn.CreateServices(new PlanApplication(new PlanProject(plan)));
             services.AddSingleton(progress);
-            services.AddTransient<ISourceProjectService, SourceProjectService>();
-            services.AddTransient<ITargetProjectService, TargetProjectService>();
-            services.AddTransient<ITargetResourceService, TargetResourceService>();
-            services.AddTransient<ITargetFieldService, TargetFieldService>();
-            services.AddTransient<ITargetSettingsService, TargetSettingsService>();
-            services.AddTransient<ImportService>();
-            services.AddTransient<PublishService>();
             var provider = services.BuildServiceProvider();
             provider.GetRequiredService<ICredentialService>().SetCredential(Credential(server));
             return provider;

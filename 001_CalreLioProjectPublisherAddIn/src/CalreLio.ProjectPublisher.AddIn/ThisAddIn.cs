@@ -27,11 +27,16 @@ namespace CalreLio.ProjectPublisher.AddIn
 
         public void Startup()
         {
+            Ioc.Instance = new Ioc(CreateServices(_application).BuildServiceProvider());
+        }
+
+        public static ServiceCollection CreateServices(MSProject.Application application)
+        {
             var services = new ServiceCollection();
             services.RegisterApiClient();
 
             services.AddSingleton<ILogger>(new LoggerFactory().CreateLogger("CalreLio.ProjectPublisher"));
-            services.AddSingleton<IProjectProApplicationService>(new ProjectProApplicationService(_application));
+            services.AddSingleton<IProjectProApplicationService>(new ProjectProApplicationService(application));
             services.AddSingleton<IFileStorageService, IsolatedStorageFileService>();
             services.AddSingleton<IEncryptionService, EncryptionService>();
             services.AddSingleton<CredentialService>();
@@ -53,7 +58,7 @@ namespace CalreLio.ProjectPublisher.AddIn
             services.AddTransient<UIHelper>();
             services.AddTransient<PublishForm>();
 
-            Ioc.Instance = new Ioc(services.BuildServiceProvider());
+            return services;
         }
 
         public DialogResult Publish()
