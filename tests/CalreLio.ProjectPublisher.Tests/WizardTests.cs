@@ -73,6 +73,12 @@ namespace CalreLio.ProjectPublisher.Tests
             Control<LinkLabel>("llDelete").ClickLink();
         }
 
+        private static Action<Form> ChooseFile(string path) => dialog =>
+        {
+            dialog.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+            ((Button)dialog.AcceptButton).PerformClick();
+        };
+
         private List<FieldMapping> FieldRows() =>
             Control<DataGridView>("gvFieldMappings").Rows.Cast<DataGridViewRow>().Select(r => (FieldMapping)r.DataBoundItem).ToList();
 
@@ -203,12 +209,34 @@ namespace CalreLio.ProjectPublisher.Tests
             _form.ValidateResourceMappings();
             mapping[0].TargetId = (Guid)ann["id"];
             _form.ValidateResourceMappings();
+            var prompts = Ui.MessageBoxTexts.Skip(1).ToList();
+            var cleared = mapping.Select(m => m.TargetId).ToList();
+            var grid = Control<DataGridView>("gvResources");
+            grid.Rows[1].Cells[1].Value = (Guid)bob["id"];
+            typeof(DataGridView).GetMethod("OnCellEndEdit", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(grid, new object[] { new DataGridViewCellEventArgs(1, 1) });
+            var csvFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".csv");
+            Ui.InDialog(ChooseFile(csvFile));
+            Control<LinkLabel>("llSaveResourceMappingToCsv").ClickLink();
+            using (File.Open(csvFile, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+            {
+                Ui.InDialog(ChooseFile(csvFile));
+                Control<LinkLabel>("llSaveResourceMappingToCsv").ClickLink();
+            }
+            var saveError = Ui.MessageBoxTexts.Last();
+            Ui.Answer("Yes");
+            Control<LinkLabel>("llClear").ClickLink();
+            Ui.InDialog(ChooseFile(csvFile));
+            Control<LinkLabel>("llLoadResourceMappingFromCsv").ClickLink();
+            File.Delete(csvFile);
 
-            Assert.Equal(new[] { Messages.MessageBoxEmptyResourceMapping, Messages.MessageBoxIncompleteResourceMapping }, Ui.MessageBoxTexts.Skip(1));
+            Assert.Equal(new[] { Messages.MessageBoxEmptyResourceMapping, Messages.MessageBoxIncompleteResourceMapping }, prompts);
             Assert.Equal(0, Control<TabControl>("tabWizard").SelectedIndex);
             Assert.Equal(new Guid?[] { (Guid)ann["id"], (Guid)bob["id"], Guid.Empty }, autoMapped);
             Assert.Equal(new Guid?[] { (Guid)ann["id"], (Guid)bob["id"], BL.Consts.ResourceToCreateId }, created);
-            Assert.Equal(new Guid?[] { (Guid)ann["id"], null, null }, mapping.Select(m => m.TargetId));
+            Assert.Equal(new Guid?[] { (Guid)ann["id"], null, null }, cleared);
+            Assert.Equal("Unable to save resource mapping to file " + csvFile, saveError);
+            Assert.Equal(((Guid?)bob["id"], "Robert Stone", "BOB.STONE@example.com"), (mapping[1].TargetId, mapping[1].TargetName, mapping[1].TargetEmail));
         });
 
         [Fact]
@@ -226,7 +254,15 @@ namespace CalreLio.ProjectPublisher.Tests
             var afterDelete = FieldRows().Select(m => m.SourceName).ToList();
             Ui.Answer("OK");
             Control<LinkLabel>("llReset").ClickLink();
+            var csvFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".csv");
+            using (File.Open(csvFile, FileMode.CreateNew, FileAccess.ReadWrite, FileShare.None))
+            {
+                Ui.InDialog(ChooseFile(csvFile));
+                Control<LinkLabel>("llSaveFieldMappingToCsv").ClickLink();
+            }
+            File.Delete(csvFile);
 
+            Assert.Equal("Unable to save field mapping to file " + csvFile, Ui.MessageBoxTexts.Last());
             Assert.Equal(sorted.OrderBy(n => n), sorted);
             Assert.Equal(sorted.Append(string.Empty), added);
             Assert.Equal(sorted, afterDelete);

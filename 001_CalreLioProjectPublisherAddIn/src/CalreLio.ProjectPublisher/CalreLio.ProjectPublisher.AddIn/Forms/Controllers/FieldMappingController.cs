@@ -371,7 +371,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
                 {
                     _fieldMappingService.SaveToFile(fieldMapping, fdlg.FileName);
                 }
-                catch (CsvHelper.CsvHelperException ex)
+                catch (Exception ex)
                 {
                     _logger.LogError(ex, "Unable to save field mapping to file {file}", fdlg.FileName);
                     MessageBox.Show("Unable to save field mapping to file " + fdlg.FileName, Messages.MessageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);

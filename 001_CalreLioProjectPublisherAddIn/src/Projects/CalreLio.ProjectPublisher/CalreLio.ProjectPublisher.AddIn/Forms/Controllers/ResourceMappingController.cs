@@ -96,6 +96,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
                         .Where(x => x.Id == currentMapping.TargetId)
                         .Select(x => x.Name)
                         .FirstOrDefault();
+                currentMapping.TargetEmail = _targetResources.FirstOrDefault(x => x.Id == currentMapping.TargetId)?.Email ?? string.Empty;
             }
         }
 
@@ -263,7 +264,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
                 {
                     _resourceMappingService.SaveToFile(mapping, sfdSaveFile.FileName);
                 }
-                catch (CsvHelper.CsvHelperException exception)
+                catch (Exception exception)
                 {
                     _logger.LogError(exception, "Unable to save resource mapping to file {file}", sfdSaveFile.FileName);
                     MessageBox.Show("Unable to save resource mapping to file " + sfdSaveFile.FileName, "Project Publisher", MessageBoxButtons.OK, MessageBoxIcon.Error);
