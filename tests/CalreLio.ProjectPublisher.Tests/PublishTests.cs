@@ -91,7 +91,8 @@ namespace CalreLio.ProjectPublisher.Tests
             var plan = TestSupport.SamplePlan();
             plan["resources"] = new JArray();
             plan["tasks"] = new JArray(Enumerable.Range(1, 12).Select(level => new JObject { ["name"] = $"Level {level}", ["outlineLevel"] = level, ["duration"] = "1 day" })
-                .Append(new JObject { ["name"] = "", ["outlineLevel"] = 1 }));
+                .Append(new JObject { ["name"] = "", ["outlineLevel"] = 1 })
+                .Append(new JObject { ["name"] = "Under an unnamed task", ["outlineLevel"] = 2 }));
             var existing = _server.Tenant.CreateProject(new JObject { ["attributes"] = new JObject { ["Name"] = "Deep" } });
             _server.Tenant.CreateTasks((string)existing["id"], new JArray(new JObject { ["id"] = Guid.NewGuid(), ["attributes"] = new JObject { ["Name"] = "Old" } }), false);
             var publisher = TestSupport.Publisher(_server, plan, _progress);
@@ -100,11 +101,12 @@ namespace CalreLio.ProjectPublisher.Tests
             await publisher.GetRequiredService<ImportService>().Publish(project, new TargetProject { Id = (Guid)existing["id"], Name = "Deep" }, new PublishSettings(), default);
 
             var tasks = _server.Tenant.GetTasks((string)existing["id"]);
-            Assert.Equal(Enumerable.Range(1, 12).Select(level => $"Level {level}"), tasks.Select(t => (string)t["attributes"]["Name"]));
+            Assert.Equal(Enumerable.Range(1, 12).Select(level => $"Level {level}").Append("Under an unnamed task"), tasks.Select(t => (string)t["attributes"]["Name"]));
+            Assert.Null((string)ServerTask((Guid)existing["id"], "Under an unnamed task")["parentId"]);
             Assert.Equal(ServerTask((Guid)existing["id"], "Level 9")["id"], ServerTask((Guid)existing["id"], "Level 11")["parentId"]);
             Assert.Equal(ServerTask((Guid)existing["id"], "Level 9")["id"], ServerTask((Guid)existing["id"], "Level 12")["parentId"]);
             Assert.Equal("Task", (string)ServerTask((Guid)existing["id"], "Level 11")["attributes"]["Type"]);
-            Assert.Contains("Task \"\" (#13) skipped due to empty Name - 13 of 13", _progress.Messages);
+            Assert.Contains("Task \"\" (#13) skipped due to empty Name - 13 of 14", _progress.Messages);
             Assert.StartsWith("WARN: PPM Express supports a maximum of 10 hierarchical levels", _progress.Messages.Last());
         }
 

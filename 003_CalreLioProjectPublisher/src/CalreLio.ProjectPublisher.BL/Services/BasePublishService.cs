@@ -714,7 +714,7 @@ namespace CalreLio.ProjectPublisher.BL.Services
 
                 if (creationInfo.ParentId != null)
                 {
-                    creationInfo.ParentId = sourceTargetTaskRelationship[creationInfo.ParentId.Value];
+                    creationInfo.ParentId = sourceTargetTaskRelationship.TryGetValue(creationInfo.ParentId.Value, out var parentId) ? parentId : (Guid?)null;
                 }
             }
 
@@ -743,7 +743,7 @@ namespace CalreLio.ProjectPublisher.BL.Services
                     continue;
                 }
 
-                _logger.LogInformation("Set predecessors for task {taskName} ({taskId}) - {index} of {total}", task.Name, (i + 1), tasksWithPredecessors.Count);
+                _logger.LogInformation("Set predecessors for task {taskName} ({taskId}) - {index} of {total}", task.Name, task.Id, (i + 1), tasksWithPredecessors.Count);
 
                 var successfull = true;
 
