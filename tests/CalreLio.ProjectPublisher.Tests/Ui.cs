@@ -124,6 +124,16 @@ namespace CalreLio.ProjectPublisher.Tests
                 .Invoke(linkLabel, new object[] { new LinkLabelLinkClickedEventArgs(linkLabel.Links[0]) });
         }
 
+        /// <summary>
+        /// Puts a value in a cell and ends the edit, as a user who picks or types a value and leaves the cell.
+        /// </summary>
+        public static void EditCell(this DataGridView grid, int column, int row, object value)
+        {
+            grid.Rows[row].Cells[column].Value = value;
+            typeof(DataGridView).GetMethod("OnCellEndEdit", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(grid, new object[] { new DataGridViewCellEventArgs(column, row) });
+        }
+
         private static void AnswerDialogs(object sender, EventArgs e)
         {
 

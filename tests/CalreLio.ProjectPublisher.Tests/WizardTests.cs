@@ -211,10 +211,7 @@ namespace CalreLio.ProjectPublisher.Tests
             _form.ValidateResourceMappings();
             var prompts = Ui.MessageBoxTexts.Skip(1).ToList();
             var cleared = mapping.Select(m => m.TargetId).ToList();
-            var grid = Control<DataGridView>("gvResources");
-            grid.Rows[1].Cells[1].Value = (Guid)bob["id"];
-            typeof(DataGridView).GetMethod("OnCellEndEdit", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(grid, new object[] { new DataGridViewCellEventArgs(1, 1) });
+            Control<DataGridView>("gvResources").EditCell(1, 1, (Guid)bob["id"]);
             var csvFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".csv");
             Ui.InDialog(ChooseFile(csvFile));
             Control<LinkLabel>("llSaveResourceMappingToCsv").ClickLink();
@@ -279,9 +276,7 @@ namespace CalreLio.ProjectPublisher.Tests
 
             void Edit(int column, string value)
             {
-                grid.Rows[row].Cells[column].Value = value;
-                typeof(DataGridView).GetMethod("OnCellEndEdit", BindingFlags.Instance | BindingFlags.NonPublic)
-                    .Invoke(grid, new object[] { new DataGridViewCellEventArgs(column, row) });
+                grid.EditCell(column, row, value);
             }
 
             var faults = new List<(Action, string)>
