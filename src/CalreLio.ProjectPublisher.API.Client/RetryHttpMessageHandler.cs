@@ -123,11 +123,11 @@ public class RetryHttpMessageHandler : HttpClientHandler
                     continue;
                 }
 
-                if (IsKnownError(response, out var knowErrorMessage) && currentAttempt < maxAttemptCount)
+                if (IsKnownError(response, out var knownErrorMessage) && currentAttempt < maxAttemptCount)
                 {
                     var retryAfterInSecond = CalculateRetryAfterSeconds(currentAttempt);
-                    _logger.LogWarning("Retry for url {failedUrl} {currentAttempt} of {maxAttempts} in {retryAfterSeconds} seconds. Error: {knowErrorMessage}",
-                        request.RequestUri, currentAttempt, 5, retryAfterInSecond, knowErrorMessage);
+                    _logger.LogWarning("Retry for url {failedUrl} {currentAttempt} of {maxAttempts} in {retryAfterSeconds} seconds. Error: {knownErrorMessage}",
+                        request.RequestUri, currentAttempt, 5, retryAfterInSecond, knownErrorMessage);
 
                     await Task.Delay(retryAfterInSecond * 1000, cancellationToken);
                     currentAttempt++;

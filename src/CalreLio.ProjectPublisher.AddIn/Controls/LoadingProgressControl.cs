@@ -18,10 +18,10 @@ namespace CalreLio.ProjectPublisher.AddIn.Controls
             _context = context;
         }
 
-        public void SetEmbededMode(bool embeded)
+        public void SetEmbeddedMode(bool embedded)
         {
-            lblProcessing.Visible = !embeded;
-            BorderStyle = embeded ?  BorderStyle.None : BorderStyle.FixedSingle;
+            lblProcessing.Visible = !embedded;
+            BorderStyle = embedded ?  BorderStyle.None : BorderStyle.FixedSingle;
         }
 
         private void btnCancel_Click(object sender, EventArgs e)

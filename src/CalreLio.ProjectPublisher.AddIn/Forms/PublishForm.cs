@@ -202,8 +202,8 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms
             {
                 if (ddlProjects == tpSelectProject.GetChildAtPoint(e.Location))
                 {
-                    var ddlProject = (TargetProject)ddlProjects.Items[ddlProjects.SelectedIndex];
-                    _toolTip.Show(ddlProject.Name, this, e.Location);
+                    var selectedProject = (TargetProject)ddlProjects.Items[ddlProjects.SelectedIndex];
+                    _toolTip.Show(selectedProject.Name, this, e.Location);
                 }
                 else
                 {

@@ -17,12 +17,12 @@ namespace CalreLio.ProjectPublisher.BL.FieldMappingConverters
 
         public bool TryConvert(TargetField targetField, SourceFieldValue sourceValue, out object convertedValue)
         {
-            var mappedResources = ((List<SourceResource>) sourceValue.Value).Select(_ => new
+            var mappedResources = ((List<SourceResource>) sourceValue.Value).Select(resource => new
                 {
-                    Source = _,
-                    Mapping = _resourceMappings.FirstOrDefault(__ => __.SourceId == _.Id)
-                        ?? (!string.IsNullOrEmpty(_.Email) ? _resourceMappings.FirstOrDefault(__ => string.Equals(__.SourceEmail, _.Email, StringComparison.OrdinalIgnoreCase)) : null)
-                        ?? _resourceMappings.FirstOrDefault(__ => string.Equals(__.SourceName, _.Name, StringComparison.OrdinalIgnoreCase))
+                    Source = resource,
+                    Mapping = _resourceMappings.FirstOrDefault(mapping => mapping.SourceId == resource.Id)
+                        ?? (!string.IsNullOrEmpty(resource.Email) ? _resourceMappings.FirstOrDefault(mapping => string.Equals(mapping.SourceEmail, resource.Email, StringComparison.OrdinalIgnoreCase)) : null)
+                        ?? _resourceMappings.FirstOrDefault(mapping => string.Equals(mapping.SourceName, resource.Name, StringComparison.OrdinalIgnoreCase))
                 }).Where(s => s.Mapping != null && s.Mapping.TargetId.HasValue && s.Mapping.TargetId.Value != Guid.Empty).ToList();
 
             var assignments = mappedResources.Select(s => new AssignmentCreationInformation

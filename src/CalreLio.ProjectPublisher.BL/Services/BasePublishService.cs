@@ -271,22 +271,22 @@ namespace CalreLio.ProjectPublisher.BL.Services
 
             foreach (var sourceTask in sourceTasks)
             {
-                var taskPublisResult = new TaskPublishResult { Name = sourceTask.Name };
+                var taskPublishResult = new TaskPublishResult { Name = sourceTask.Name };
 
                 if (!sourceTask.IsActive)
                 {
-                    (taskPublisResult.Description, taskPublisResult.Status) = ("inactive status", TaskPublishStatus.Skipped);
+                    (taskPublishResult.Description, taskPublishResult.Status) = ("inactive status", TaskPublishStatus.Skipped);
 
-                    tasks.Add((sourceTask, null, taskPublisResult, -1));
+                    tasks.Add((sourceTask, null, taskPublishResult, -1));
 
                     continue;
                 }
 
                 if (string.IsNullOrEmpty(sourceTask.Name))
                 {
-                    (taskPublisResult.Description, taskPublisResult.Status) = ("empty Name", TaskPublishStatus.Skipped);
+                    (taskPublishResult.Description, taskPublishResult.Status) = ("empty Name", TaskPublishStatus.Skipped);
 
-                    tasks.Add((sourceTask, null, taskPublisResult, -1));
+                    tasks.Add((sourceTask, null, taskPublishResult, -1));
 
                     continue;
                 }
@@ -295,7 +295,7 @@ namespace CalreLio.ProjectPublisher.BL.Services
 
                 var taskCreationInfo = GetTaskCreationInfo(sourceProject, sourceTask, targetFields, converterFactory);
 
-                tasks.Add((sourceTask, taskCreationInfo, taskPublisResult, hierarchyLevel));
+                tasks.Add((sourceTask, taskCreationInfo, taskPublishResult, hierarchyLevel));
 
                 if (LimitTaskHierarchy && hierarchyLevel > 10)
                 {
@@ -353,7 +353,7 @@ namespace CalreLio.ProjectPublisher.BL.Services
                     sourceTargetTaskRelationship,
                     cancellation);
 
-                if (SetBaselineFields && sourceProject.FieldMappings.Any(_ => TaskFields.TargetBaselineFields.Any(__ => __.Key == _.TargetKey)))
+                if (SetBaselineFields && sourceProject.FieldMappings.Any(mapping => TaskFields.TargetBaselineFields.Any(field => field.Key == mapping.TargetKey)))
                 {
                     await UpdateTaskBatch(
                         sourceProject,
@@ -375,12 +375,12 @@ namespace CalreLio.ProjectPublisher.BL.Services
                 }
             }
 
-            var csuccessCount = tasks.Count(s => s.Item3.Status == TaskPublishStatus.Success);
+            var successCount = tasks.Count(s => s.Item3.Status == TaskPublishStatus.Success);
             var errorCount = tasks.Count(s => s.Item3.Status == TaskPublishStatus.Failed);
 
-            this._progressService.SetProgress($"{csuccessCount} of {sourceTasks.Count} tasks successfully created." + (errorCount > 0 ? $" {errorCount} errors." : string.Empty), 89);
+            this._progressService.SetProgress($"{successCount} of {sourceTasks.Count} tasks successfully created." + (errorCount > 0 ? $" {errorCount} errors." : string.Empty), 89);
 
-            _logger.LogInformation($"{csuccessCount} of {sourceTasks.Count} tasks successfully created." + (errorCount > 0 ? $" {errorCount} tasks processed with errors." : string.Empty));
+            _logger.LogInformation($"{successCount} of {sourceTasks.Count} tasks successfully created." + (errorCount > 0 ? $" {errorCount} tasks processed with errors." : string.Empty));
 
             return (sourceTargetTaskRelationship, taskLevelExceeded);
         }
@@ -745,7 +745,7 @@ namespace CalreLio.ProjectPublisher.BL.Services
 
                 _logger.LogInformation("Set predecessors for task {taskName} ({taskId}) - {index} of {total}", task.Name, task.Id, (i + 1), tasksWithPredecessors.Count);
 
-                var successfull = true;
+                var successful = true;
 
                 var preds = new List<PredecessorCreationInfo>();
 
@@ -776,14 +776,14 @@ namespace CalreLio.ProjectPublisher.BL.Services
                 }
                 catch (ApiException ex)
                 {
-                    successfull = false;
+                    successful = false;
 
                     _logger.LogError(ex, "Unable to set predecessors for task {taskName} ({taskId}): {error}", task.Name, task.Id, ex.Message);
                 }
 
                 var progress = 90 + (8 / tasksWithPredecessors.Count * i);
 
-                _progressService.SetProgress($"{(successfull ? "Set" : "Unable to set")} predecessors for task \"{task.Name}\" - {i + 1} of {tasksWithPredecessors.Count}", progress);
+                _progressService.SetProgress($"{(successful ? "Set" : "Unable to set")} predecessors for task \"{task.Name}\" - {i + 1} of {tasksWithPredecessors.Count}", progress);
             }
         }
 

@@ -73,9 +73,9 @@ namespace CalreLio.ProjectPublisher.BL.Services
     {
         public FieldMappingMap()
         {
-            Map(_ => _.SourceName).Index(0).Name("Local Field Name").Optional();
+            Map(mapping => mapping.SourceName).Index(0).Name("Local Field Name").Optional();
 
-            Map(_ => _.TargetLabel).Index(1).Name("PPM Express Field Label").Optional();
+            Map(mapping => mapping.TargetLabel).Index(1).Name("PPM Express Field Label").Optional();
         }
     }
 }

@@ -75,13 +75,13 @@ namespace CalreLio.ProjectPublisher.BL.Services
     {
         public ResourceMappingMap()
         {
-            Map(_ => _.SourceName).Index(0).Name("Local Resource Name");
+            Map(mapping => mapping.SourceName).Index(0).Name("Local Resource Name");
 
-            Map(_ => _.SourceEmail).Index(1).Name("Local Resource Email");
+            Map(mapping => mapping.SourceEmail).Index(1).Name("Local Resource Email");
 
-            Map(_ => _.TargetName).Index(2).Name("PPM Express Resource Name");
+            Map(mapping => mapping.TargetName).Index(2).Name("PPM Express Resource Name");
 
-            Map(_ => _.TargetEmail).Index(3).Name("PPM Express Resource Email");
+            Map(mapping => mapping.TargetEmail).Index(3).Name("PPM Express Resource Email");
         }
     }
 }

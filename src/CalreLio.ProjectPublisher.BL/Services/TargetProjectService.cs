@@ -46,11 +46,11 @@ namespace CalreLio.ProjectPublisher.BL.Services
                     Name = s.Name,
                     StartDate = s.StartDate,
                     FinishDate = s.FinishDate,
-                    SourceInfos = s.SourceInfos?.Select(__ => new TargetProjectSourceInfo()
+                    SourceInfos = s.SourceInfos?.Select(sourceInfo => new TargetProjectSourceInfo()
                     {
-                        ConnectionId = __.ConnectionId,
-                        Type = __.Type,
-                        Data = __.Data
+                        ConnectionId = sourceInfo.ConnectionId,
+                        Type = sourceInfo.Type,
+                        Data = sourceInfo.Data
                     }).ToList()
                 })
                 .OrderBy(s => s.Name)

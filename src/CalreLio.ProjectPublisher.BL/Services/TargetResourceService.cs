@@ -51,11 +51,11 @@ namespace CalreLio.ProjectPublisher.BL.Services
                 Id = resource.Id,
                 Name = resource.Name,
                 Email = resource.Email,
-                SourceInfos = resource.SourceInfos?.Select(__ => new TargetResourceSourceInfo()
+                SourceInfos = resource.SourceInfos?.Select(sourceInfo => new TargetResourceSourceInfo()
                 {
-                    ConnectionId = __.ConnectionId,
-                    Type = __.Type,
-                    Data = __.Data
+                    ConnectionId = sourceInfo.ConnectionId,
+                    Type = sourceInfo.Type,
+                    Data = sourceInfo.Data
                 }).ToList()
             };
         }

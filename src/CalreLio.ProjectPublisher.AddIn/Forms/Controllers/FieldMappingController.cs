@@ -51,7 +51,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
             llDelete.LinkClicked += llDelete_LinkClicked;
             llSaveToCsv.LinkClicked += llSaveToCsv_LinkClicked;
             llLoadFromCsv.LinkClicked += llLoadFromCsv_LinkClicked;
-            llTaskFieldMappingDescription.LinkClicked += LlTaskFieldMappingDescription_LinkClicked;
+            llTaskFieldMappingDescription.LinkClicked += llTaskFieldMappingDescription_LinkClicked;
         }
 
         public void Init(List<FieldMapping> fieldMappings, List<TargetField> targetFields)
@@ -77,7 +77,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
 
             if (Mode == PublishMode.Link)
             {
-                currentMappings = currentMappings.Where(_ => TaskFields.TargetBaselineFields.All(__ => __.Key != _.TargetKey)).ToList();
+                currentMappings = currentMappings.Where(mapping => TaskFields.TargetBaselineFields.All(field => field.Key != mapping.TargetKey)).ToList();
             }
 
             if (currentMappings.Any(e => (string.IsNullOrEmpty(e.SourceName) && !string.IsNullOrEmpty(e.TargetKey)) || (!string.IsNullOrEmpty(e.SourceName) && string.IsNullOrEmpty(e.TargetKey))))
@@ -193,7 +193,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
             currentMappings = currentMappings ?? new List<FieldMapping>();
             currentMappings.Add(newFieldMapping);
 
-            RefreshCurrentFieldMappins(currentMappings);
+            RefreshCurrentFieldMappings(currentMappings);
             
             if (_gvFields.Rows.Count > 1)
             {
@@ -217,7 +217,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
                 var currentMappings = (List<FieldMapping>)_gvFields.DataSource;
                 currentMappings.Remove(fieldMapping);
 
-                RefreshCurrentFieldMappins(currentMappings);
+                RefreshCurrentFieldMappings(currentMappings);
             }
         }
 
@@ -382,18 +382,18 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
         private void _gvFields_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
             var column = _gvFields.Columns[e.ColumnIndex];
-            var order = column.HeaderCell.SortGlyphDirection != SortOrder.Ascending;
+            var ascending = column.HeaderCell.SortGlyphDirection != SortOrder.Ascending;
 
             _gvFields.Columns[0].HeaderCell.SortGlyphDirection = SortOrder.None;
             _gvFields.Columns[1].HeaderCell.SortGlyphDirection = SortOrder.None;
 
-            column.HeaderCell.SortGlyphDirection = order ? SortOrder.Ascending : SortOrder.Descending;
+            column.HeaderCell.SortGlyphDirection = ascending ? SortOrder.Ascending : SortOrder.Descending;
 
             BindFieldMappings();
-            column.HeaderCell.SortGlyphDirection = order ? SortOrder.Ascending : SortOrder.Descending;
+            column.HeaderCell.SortGlyphDirection = ascending ? SortOrder.Ascending : SortOrder.Descending;
         }
 
-        private void LlTaskFieldMappingDescription_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void llTaskFieldMappingDescription_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             UIHelper.OpenUrl(Consts.FieldMappingHelpUrl);
         }
@@ -404,7 +404,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
             
             if (Mode == PublishMode.Link)
             {
-                source = source.Where(_ => TaskFields.TargetBaselineFields.All(__ => __.Key != _.TargetKey));
+                source = source.Where(mapping => TaskFields.TargetBaselineFields.All(field => field.Key != mapping.TargetKey));
             }
 
             if (_gvFields.Columns[0].HeaderCell.SortGlyphDirection == SortOrder.Ascending)
@@ -436,7 +436,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
             IEnumerable<TargetField> source = _targetFields;
             if (Mode == PublishMode.Link)
             {
-                source = source.Where(_ => TaskFields.TargetBaselineFields.All(__ => __.Key != _.Key));
+                source = source.Where(targetField => TaskFields.TargetBaselineFields.All(field => field.Key != targetField.Key));
             }
             
             _columnTarget.DataSource = null;
@@ -445,7 +445,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
             _columnTarget.DataSource = source.ToList();
         }
 
-        private void RefreshCurrentFieldMappins(List<FieldMapping> currentMappings)
+        private void RefreshCurrentFieldMappings(List<FieldMapping> currentMappings)
         {
             var sortOrders = _gvFields.Columns.Cast<DataGridViewColumn>().Select(e => new { Column = e, e.HeaderCell.SortGlyphDirection }).ToList();
 

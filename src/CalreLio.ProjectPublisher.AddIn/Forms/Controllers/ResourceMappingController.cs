@@ -186,7 +186,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
                     }
                 }
 
-                if (targetResource != null && !mapping.Any(lx =>lx.TargetId == targetResource.Id))
+                if (targetResource != null && !mapping.Any(x => x.TargetId == targetResource.Id))
                 {
                     map.TargetId = targetResource.Id;
                     map.TargetName = targetResource.Name;

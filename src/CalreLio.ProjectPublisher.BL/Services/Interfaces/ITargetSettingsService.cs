@@ -7,10 +7,10 @@ namespace CalreLio.ProjectPublisher.BL.Services.Interfaces
     public interface ITargetSettingsService
     {
         /// <summary>
-        /// Metoda zwracająca obiekt gromadzący ustawienia wymagane do komunikacji z docelową instancją PXP API.
+        /// Returns the settings needed to work with the target PPM Express API instance.
         /// </summary>
-        /// <param name="cancellationToken">Cancellation token asynchronicznej metody.</param>
-        /// <returns>Ustawienia docelowej instancji PXP API.</returns>
+        /// <param name="cancellationToken">Cancellation token of the asynchronous method.</param>
+        /// <returns>The settings of the target PPM Express API instance.</returns>
         Task<TargetSettings> Get(CancellationToken cancellationToken);
     }
 }

@@ -7,18 +7,18 @@ namespace CalreLio.ProjectPublisher.BL.Services.Interfaces
     public interface IVersioningService
     {
         /// <summary>
-        /// Metoda pobierająca najnowszą wersję narzędzia.
+        /// Gets the latest version of the tool.
         /// </summary>
-        /// <param name="cancellation">Cancellation token asynchronicznej metody.</param>
-        /// <returns>Najnowsza wersja narzędzia.</returns>
+        /// <param name="cancellation">Cancellation token of the asynchronous method.</param>
+        /// <returns>The latest version of the tool.</returns>
         Task<string> GetActualVersion(CancellationToken cancellation);
 
         /// <summary>
-        /// Metoda sprawdzająca czy wersja obecna na środowisku jest aktualna.
+        /// Checks whether the installed version is the latest.
         /// </summary>
-        /// <param name="currentVersion">Obecna wersja narzędzia.</param>
-        /// <param name="actualVersion">Najnowsza dostępna wersja narzędzia.</param>
-        /// <returns>Informację na temat aktualności wersji.</returns>
+        /// <param name="currentVersion">The installed version of the tool.</param>
+        /// <param name="actualVersion">The latest available version of the tool.</param>
+        /// <returns>Whether the installed version is the latest.</returns>
         bool IsVersionActual(Version currentVersion, string actualVersion);
 
     }
