@@ -12,7 +12,7 @@ public static class DependencyExtensions
 {
     public static void RegisterApiClient(this ServiceCollection services)
     {
-        services.AddHttpClient("NorneLinApiClient")
+        services.AddHttpClient(Consts.HttpClientName)
             .ConfigurePrimaryHttpMessageHandler(provider => provider.GetService<RetryHttpMessageHandler>())
             .ConfigureHttpClientTimeout();
 
@@ -33,11 +33,9 @@ public static class DependencyExtensions
             (serviceProvider, httpClient) =>
             {
                 var retriesCount = 6;
-                var secondRetryDelay = 5;
-                var smartRetryFactor = 1.2;
                 var currentTimeout =
-                    (double) secondRetryDelay * (1 - Math.Pow(smartRetryFactor, retriesCount)) /
-                    (1 - smartRetryFactor) +
+                    RetryHttpMessageSettings.RetryDelaySeconds * (1 - Math.Pow(RetryHttpMessageSettings.RetryCommonRatio, retriesCount)) /
+                    (1 - RetryHttpMessageSettings.RetryCommonRatio) +
                     retriesCount * RetryHttpMessageHandler.Timeout.TotalSeconds;
 
                 httpClient.Timeout = TimeSpan.FromSeconds(currentTimeout);

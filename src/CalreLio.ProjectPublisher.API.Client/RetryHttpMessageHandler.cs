@@ -97,7 +97,7 @@ public class RetryHttpMessageHandler : HttpClientHandler
 
                     var retryAfterInSecond = CalculateRetryAfterSeconds(currentAttempt);
                     _logger.LogWarning("Retry for url {failedUrl} {currentAttempt} of {maxAttempts} in {retryAfterSeconds} seconds. Error: {exceptionMessage}",
-                        request.RequestUri, currentAttempt, 5, retryAfterInSecond, exceptionMessage);
+                        request.RequestUri, currentAttempt, RetryHttpMessageSettings.RetryCount, retryAfterInSecond, exceptionMessage);
 
                     await Task.Delay(retryAfterInSecond * 1000, cancellationToken);
                     currentAttempt++;
@@ -110,12 +110,12 @@ public class RetryHttpMessageHandler : HttpClientHandler
                     if (currentAttempt == maxAttemptCount)
                     {
                         throw new ThrottlingException(response,
-                            $"Request for URL {request.RequestUri} failed due to throttling ({5} attempts)");
+                            $"Request for URL {request.RequestUri} failed due to throttling ({RetryHttpMessageSettings.RetryCount} attempts)");
                     }
 
                     var retryAfterInSecond = CalculateRetryAfterSeconds(currentAttempt);
                     _logger.LogWarning("Throttling retry for URL {failedUrl} {currentAttempt} of {maxAttempts} in {retryAfterSeconds} seconds",
-                        request.RequestUri, currentAttempt, 5, retryAfterInSecond);
+                        request.RequestUri, currentAttempt, RetryHttpMessageSettings.RetryCount, retryAfterInSecond);
 
                     await Task.Delay(retryAfterInSecond * 1000, cancellationToken);
                     currentAttempt++;
@@ -127,7 +127,7 @@ public class RetryHttpMessageHandler : HttpClientHandler
                 {
                     var retryAfterInSecond = CalculateRetryAfterSeconds(currentAttempt);
                     _logger.LogWarning("Retry for url {failedUrl} {currentAttempt} of {maxAttempts} in {retryAfterSeconds} seconds. Error: {knownErrorMessage}",
-                        request.RequestUri, currentAttempt, 5, retryAfterInSecond, knownErrorMessage);
+                        request.RequestUri, currentAttempt, RetryHttpMessageSettings.RetryCount, retryAfterInSecond, knownErrorMessage);
 
                     await Task.Delay(retryAfterInSecond * 1000, cancellationToken);
                     currentAttempt++;
@@ -181,10 +181,7 @@ public class RetryHttpMessageHandler : HttpClientHandler
 
     private int CalculateRetryAfterSeconds(int currentAttempt)
     {
-        var retryDelay = 5;
-        var backoffRate = 1.2;
-        
-        var retryAfterInSeconds = Math.Pow(backoffRate, currentAttempt - 1) * retryDelay;
+        var retryAfterInSeconds = Math.Pow(RetryHttpMessageSettings.RetryCommonRatio, currentAttempt - 1) * RetryHttpMessageSettings.RetryDelaySeconds;
 
         return (int) retryAfterInSeconds;
     }

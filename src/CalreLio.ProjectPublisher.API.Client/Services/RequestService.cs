@@ -15,7 +15,7 @@ public class RequestService : IRequestService
 
     public RequestService(IHttpClientFactory httpClientFactory)
     {
-        _httpClient = httpClientFactory.CreateClient("NorneLinApiClient");
+        _httpClient = httpClientFactory.CreateClient(Consts.HttpClientName);
     }
 
     public async Task<TResponse> Send<TResponse>(HttpRequestMessage request, CancellationToken cancellation)

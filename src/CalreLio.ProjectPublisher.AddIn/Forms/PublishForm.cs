@@ -80,7 +80,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms
 
             _toolTip = new ToolTip();
 
-            ddlPublishMode.SelectedIndex = 0;
+            ddlPublishMode.SelectedIndex = (int)PublishMode.Import;
             _publishService = publishService;
             _importService = importService;
         }
@@ -108,7 +108,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms
             if (PublishMode == PublishMode.Link && !IsMppFileIntegrationEnabled())
             {
                 // do not select Publish As Linked Project mode if the feature is not permitted for the user
-                ddlPublishMode.SelectedIndex = 0;
+                ddlPublishMode.SelectedIndex = (int)PublishMode.Import;
             }
 
             if (PublishMode == PublishMode.Link)
@@ -415,7 +415,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms
             SourceProject currentProject = await _sourceProjectService.GetCurrentProject(cancellation);
             if (currentProject.LastPublishMode == PublishMode.Link)
             {
-                ddlPublishMode.SelectedIndex = 1;
+                ddlPublishMode.SelectedIndex = (int)PublishMode.Link;
             }
 
             List<TargetProject> targetProjects;
@@ -428,7 +428,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms
                 if (!IsMppFileIntegrationEnabled())
                 {
                     // fall back to the first publish mode
-                    ddlPublishMode.SelectedIndex = 0;
+                    ddlPublishMode.SelectedIndex = (int)PublishMode.Import;
                 }
 
                 targetProjects = await _targetProjectService.GetAll(cancellation);

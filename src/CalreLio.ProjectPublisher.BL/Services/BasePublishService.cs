@@ -66,13 +66,13 @@ namespace CalreLio.ProjectPublisher.BL.Services
 
             _logger.LogInformation("Publish settings:\nSet project dates: {setProjectDates}", settings.SetProjectDates);
 
-            _progressService.SetProgress("Init", 5);
+            _progressService.SetProgress("Init", PublishStepProgress.Init);
 
             var currentUser = await _userService.Me(cancellation);
 
             if (targetProject.Id == Guid.Empty)
             {
-                _progressService.SetProgress("Create project", 10);
+                _progressService.SetProgress("Create project", PublishStepProgress.CreateProject);
                 targetProject.Id = await CreateProject(targetProject, currentUser, cancellation);
             }
             else
@@ -82,11 +82,11 @@ namespace CalreLio.ProjectPublisher.BL.Services
 
             await UpdateProject(sourceProject, targetProject, settings, cancellation);
 
-            _progressService.SetProgress("Create resources", 30);
+            _progressService.SetProgress("Create resources", PublishStepProgress.CreateResources);
 
             sourceProject.ResourceMappings = await CreateResources(sourceProject, cancellation);
 
-            _progressService.SetProgress("Create project tasks", 50);
+            _progressService.SetProgress("Create project tasks", PublishStepProgress.CreateTasks);
 
             var sourceTasks = await GetSourceTasksToProcess(cancellation);
 
@@ -107,7 +107,7 @@ namespace CalreLio.ProjectPublisher.BL.Services
 
             await CalculateTasks(targetProject, sourceProject, cancellation);
 
-            _progressService.SetProgress("Completed", 100);
+            _progressService.SetProgress("Completed", PublishStepProgress.Finish);
 
             _logger.LogInformation("Completed");
 
@@ -162,7 +162,7 @@ namespace CalreLio.ProjectPublisher.BL.Services
 
                 var mapping = resourcesToProcess[i];
 
-                var progress = 30 + (19 / resourcesToProcess.Count * i);
+                var progress = PublishStepProgress.CreateResources + (19 / resourcesToProcess.Count * i);
 
                 TargetResource targetResource = null;
 
@@ -297,9 +297,9 @@ namespace CalreLio.ProjectPublisher.BL.Services
 
                 tasks.Add((sourceTask, taskCreationInfo, taskPublishResult, hierarchyLevel));
 
-                if (LimitTaskHierarchy && hierarchyLevel > 10)
+                if (LimitTaskHierarchy && hierarchyLevel > API.Client.Consts.MaximumTaskLevel)
                 {
-                    var parentTask = tasks.Last(s => s.Item4 == 9);
+                    var parentTask = tasks.Last(s => s.Item4 == API.Client.Consts.MaximumTaskLevel - 1);
 
                     taskCreationInfo.ParentId = parentTask.Item1.Id;
 
@@ -365,7 +365,7 @@ namespace CalreLio.ProjectPublisher.BL.Services
                         cancellation);
                 }
 
-                var progress = 50 + (39.0 / sourceTasks.Count * (fromTo.Item2 + 1));
+                var progress = PublishStepProgress.CreateTasks + (39.0 / sourceTasks.Count * (fromTo.Item2 + 1));
 
                 for (var i = 0; i < taskBatch.Count; i++)
                 {
@@ -378,7 +378,7 @@ namespace CalreLio.ProjectPublisher.BL.Services
             var successCount = tasks.Count(s => s.Item3.Status == TaskPublishStatus.Success);
             var errorCount = tasks.Count(s => s.Item3.Status == TaskPublishStatus.Failed);
 
-            this._progressService.SetProgress($"{successCount} of {sourceTasks.Count} tasks successfully created." + (errorCount > 0 ? $" {errorCount} errors." : string.Empty), 89);
+            this._progressService.SetProgress($"{successCount} of {sourceTasks.Count} tasks successfully created." + (errorCount > 0 ? $" {errorCount} errors." : string.Empty), PublishStepProgress.CreateTasksFinish);
 
             _logger.LogInformation($"{successCount} of {sourceTasks.Count} tasks successfully created." + (errorCount > 0 ? $" {errorCount} tasks processed with errors." : string.Empty));
 
@@ -690,7 +690,7 @@ namespace CalreLio.ProjectPublisher.BL.Services
                 return;
             }
 
-            if (LimitTaskHierarchy && taskInfo.Item4 > 10)
+            if (LimitTaskHierarchy && taskInfo.Item4 > API.Client.Consts.MaximumTaskLevel)
             {
                 _progressService.SetProgress($"Create task \"{taskInfo.Item1.Name}\" with modified hierarchy level - {batchFrom + index + 1} of {taskCount}", progress);
 
@@ -781,7 +781,7 @@ namespace CalreLio.ProjectPublisher.BL.Services
                     _logger.LogError(ex, "Unable to set predecessors for task {taskName} ({taskId}): {error}", task.Name, task.Id, ex.Message);
                 }
 
-                var progress = 90 + (8 / tasksWithPredecessors.Count * i);
+                var progress = PublishStepProgress.SetTaskPredecessors + (8 / tasksWithPredecessors.Count * i);
 
                 _progressService.SetProgress($"{(successful ? "Set" : "Unable to set")} predecessors for task \"{task.Name}\" - {i + 1} of {tasksWithPredecessors.Count}", progress);
             }

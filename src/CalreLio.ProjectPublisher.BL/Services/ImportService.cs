@@ -31,7 +31,7 @@ namespace CalreLio.ProjectPublisher.BL.Services
         protected override async Task DeleteTasks(SourceProject sourceProject,
             TargetProject targetProject, CancellationToken cancellation)
         {
-            _progressService.SetProgress("Delete tasks", 15);
+            _progressService.SetProgress("Delete tasks", PublishStepProgress.DeleteTasks);
             _logger.LogInformation("Delete tasks in project {projectName}", targetProject.Name);
 
             await _targetProjectService.DeleteAllTasks(targetProject.Id, cancellation);
@@ -71,11 +71,11 @@ namespace CalreLio.ProjectPublisher.BL.Services
         {
             foreach (var creationInfo in creationInfos)
             {
-                if (creationInfo.Attributes.ContainsKey("StartDate") &&
-                    creationInfo.Attributes.ContainsKey("DueDate") &&
-                    creationInfo.Attributes.ContainsKey("Duration"))
+                if (creationInfo.Attributes.ContainsKey(TaskFields.TargetStartField) &&
+                    creationInfo.Attributes.ContainsKey(TaskFields.TargetDueField) &&
+                    creationInfo.Attributes.ContainsKey(TaskFields.TargetDurationField))
                 {
-                    creationInfo.Attributes.Remove("DueDate");
+                    creationInfo.Attributes.Remove(TaskFields.TargetDueField);
                 }
             }
 

@@ -33,7 +33,7 @@ namespace CalreLio.ProjectPublisher.BL.Services
         {
             if (IsProjectLinked(sourceProject, targetProject))
             {
-                _progressService.SetProgress("Delete tasks", 15);
+                _progressService.SetProgress("Delete tasks", PublishStepProgress.DeleteTasks);
                 _logger.LogInformation("Delete external tasks in project {projectName}", targetProject.Name);
 
                 await _targetProjectService.DeleteAllExternalTasks(targetProject.Id, cancellation);
@@ -46,7 +46,7 @@ namespace CalreLio.ProjectPublisher.BL.Services
         {
             if (!IsProjectLinked(sourceProject, targetProject))
             {
-                _progressService.SetProgress("Link project", 25);
+                _progressService.SetProgress("Link project", PublishStepProgress.LinkProject);
                 _logger.LogInformation(
                     "Link target project {targetProjectName} with source project {sourceProjectName}",
                     targetProject.Name, sourceProject.Name);
@@ -71,8 +71,8 @@ namespace CalreLio.ProjectPublisher.BL.Services
         private bool IsProjectLinked(SourceProject sourceProject, TargetProject targetProject)
         {
             return targetProject.SourceInfos?.Any(s =>
-                "mppfile".Equals(s.Type, StringComparison.OrdinalIgnoreCase) &&
-                s.Data.TryGetValue("projectId", out var sourceId) && Guid.TryParse(sourceId, out var id) &&
+                ProjectSourceKeys.MppType.Equals(s.Type, StringComparison.OrdinalIgnoreCase) &&
+                s.Data.TryGetValue(ProjectSourceKeys.ProjectId, out var sourceId) && Guid.TryParse(sourceId, out var id) &&
                 id == sourceProject.Id) == true;
         }
 
@@ -90,7 +90,7 @@ namespace CalreLio.ProjectPublisher.BL.Services
         protected override async Task CalculateTasks(TargetProject targetProject, SourceProject sourceProject,
             CancellationToken cancellation)
         {
-            _progressService.SetProgress("Calculate tasks", 99);
+            _progressService.SetProgress("Calculate tasks", PublishStepProgress.Calculate);
             _logger.LogInformation("Calculate tasks");
             await _targetProjectService.CalculateExternal(targetProject.Id, sourceProject, cancellation);
         }

@@ -233,8 +233,8 @@ namespace CalreLio.ProjectPublisher.BL.Services
         {
             var targetProject = await _projectService.Get(targetProjectId, cancellation);
             return targetProject.SourceInfos is not null
-                && targetProject.SourceInfos.Any(s => "mppfile".Equals(s.Type, StringComparison.OrdinalIgnoreCase)
-                    && s.Data.TryGetValue("projectId", out var strProjectId)
+                && targetProject.SourceInfos.Any(s => ProjectSourceKeys.MppType.Equals(s.Type, StringComparison.OrdinalIgnoreCase)
+                    && s.Data.TryGetValue(ProjectSourceKeys.ProjectId, out var strProjectId)
                     && Guid.TryParse(strProjectId, out var projectId) && projectId == sourceProjectId);
         }
 

@@ -185,7 +185,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
 
         private void llAdd_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            var newFieldMapping = new FieldMapping { SourceId = -1, SourceName = string.Empty, TargetKey = string.Empty};
+            var newFieldMapping = new FieldMapping { SourceId = TaskFields.InvalidSourceFieldId, SourceName = string.Empty, TargetKey = string.Empty};
 
             _fieldMappings.Add(newFieldMapping);
 
@@ -253,7 +253,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
                 }
                 else
                 {
-                    fieldMapping.SourceId = -1;
+                    fieldMapping.SourceId = TaskFields.InvalidSourceFieldId;
                 }
             }
             // Target Field column
@@ -289,7 +289,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
             }
             catch // ignore if field is not found
             {
-                return -1;
+                return TaskFields.InvalidSourceFieldId;
             }
         }
 
@@ -320,12 +320,12 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
                 {
                     if (string.IsNullOrEmpty(loaded.SourceName))
                     {
-                        loaded.SourceId = -1;
+                        loaded.SourceId = TaskFields.InvalidSourceFieldId;
                     }
                     else
                     {
                         loaded.SourceId = GetFieldIdByName(app, loaded.SourceName);
-                        if (loaded.SourceId == -1)
+                        if (loaded.SourceId == TaskFields.InvalidSourceFieldId)
                         {
                             hasError = true;
                             continue;

@@ -87,7 +87,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
 
         private void gvResources_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
-            if (e.ColumnIndex == 1)
+            if (e.ColumnIndex == _columnTarget.Index)
             {
                 ResourceMapping currentMapping = GetMapping()[e.RowIndex];
                 currentMapping.TargetName = !currentMapping.TargetId.HasValue
