@@ -4,7 +4,6 @@ using Microsoft.Extensions.Logging;
 using CalreLio.ProjectPublisher.API.Client.Exceptions;
 using CalreLio.ProjectPublisher.API.Client.Services;
 using CalreLio.ProjectPublisher.API.Client.Services.Interfaces;
-using ISettingsService = CalreLio.ProjectPublisher.API.Client.Services.Interfaces.ISettingsService;
 
 namespace CalreLio.ProjectPublisher.API.Client;
 

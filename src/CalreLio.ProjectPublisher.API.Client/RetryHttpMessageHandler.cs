@@ -37,13 +37,11 @@ public class RetryHttpMessageHandler : HttpClientHandler
             {
                 cancellationTokenSource.CancelAfter(Timeout);
 
-                var request_cancellationToken = cancellationTokenSource.Token;
-
                 HttpResponseMessage response;
 
                 try
                 {
-                    response = await base.SendAsync(request, request_cancellationToken); // HTTP request
+                    response = await base.SendAsync(request, cancellationTokenSource.Token);
                 }
                 catch (Exception ex)
                 {

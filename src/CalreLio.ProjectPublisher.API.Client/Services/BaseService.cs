@@ -51,9 +51,7 @@ public abstract class BaseService
 
         await _authorizationProvider.AuthorizeRequest(request, cancellation);
 
-        var response = await _requestService.Send<TResponse>(request, cancellation);
-
-        return response;
+        return await _requestService.Send<TResponse>(request, cancellation);
     }
 
     private async Task<TResponse> SendBody<TRequest, TResponse>(string relativeUrl, HttpMethod httpMethod,
@@ -65,9 +63,7 @@ public abstract class BaseService
 
         await _authorizationProvider.AuthorizeRequest(request, cancellation);
 
-        var response = await _requestService.SendBody<TRequest, TResponse>(request, body, cancellation);
-
-        return response;
+        return await _requestService.SendBody<TRequest, TResponse>(request, body, cancellation);
     }
 
     private async Task<string> GetUrl(string relativeUrl, CancellationToken cancellation)

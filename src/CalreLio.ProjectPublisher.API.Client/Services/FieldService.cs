@@ -15,8 +15,6 @@ public class FieldService : BaseService, IFieldService
 
     public async Task<List<Field>> GetAll(CancellationToken cancellation)
     {
-        var result = await SendGet<List<Field>>("Fields/Task", cancellation);
-
-        return result;
+        return await SendGet<List<Field>>("Fields/Task", cancellation);
     }
 }

@@ -17,8 +17,6 @@ public class KeyDateService : BaseService, IKeyDateService
     public async Task<KeyDate> Create(Guid projectId, KeyDateCreationInformation creationInfo, CancellationToken cancellation)
     {
         var relativeUrl = $"projects/{projectId}/keydates";
-        var response = await SendPost<KeyDateCreationInformation, KeyDate>(relativeUrl, creationInfo, cancellation);
-
-        return response;
+        return await SendPost<KeyDateCreationInformation, KeyDate>(relativeUrl, creationInfo, cancellation);
     }
 }

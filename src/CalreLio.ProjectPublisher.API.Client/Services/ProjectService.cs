@@ -20,7 +20,7 @@ public class ProjectService : BaseService, IProjectService
     public async Task<Project> Create(ProjectCreationInformation creationInfo, CancellationToken cancellation)
     {
         var result = await SendPost<ProjectCreationInformation, ResponseResult<Project>>(
-            $"Projects",
+            "Projects",
             creationInfo,
             cancellation);
 
@@ -40,16 +40,12 @@ public class ProjectService : BaseService, IProjectService
 
     public async Task<List<Project>> GetAll(CancellationToken cancellation)
     {
-        var result = await SendGet<List<Project>>("Projects", cancellation);
-
-        return result;
+        return await SendGet<List<Project>>("Projects", cancellation);
     }
 
     public async Task<Project> Get(Guid projectId, CancellationToken cancellation)
     {
-        var result = await SendGet<Project>($"Projects/{projectId}", cancellation);
-
-        return result;
+        return await SendGet<Project>($"Projects/{projectId}", cancellation);
     }
 
     public async Task Link(Guid projectId, ProjectLinkCreationInformation creationInfo, CancellationToken cancellation)

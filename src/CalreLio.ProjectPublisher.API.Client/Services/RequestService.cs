@@ -32,9 +32,7 @@ public class RequestService : IRequestService
             bodyContent = JsonConvert.SerializeObject(body);
         }
 
-        var content = new StringContent(bodyContent, Encoding.UTF8, "application/json");
-
-        request.Content = content;
+        request.Content = new StringContent(bodyContent, Encoding.UTF8, "application/json");
 
         return await SendRequest<TResponse>(request, cancellation);
     }
@@ -49,9 +47,7 @@ public class RequestService : IRequestService
             await ThrowException(response);
         }
 
-        var result = await ParseResponse<TResponse>(response);
-
-        return result;
+        return await ParseResponse<TResponse>(response);
     }
 
     private async Task<TResponse> ParseResponse<TResponse>(HttpResponseMessage response)
@@ -63,9 +59,7 @@ public class RequestService : IRequestService
             return default;
         }
 
-        var resultObject = JsonConvert.DeserializeObject<TResponse>(result);
-
-        return resultObject;
+        return JsonConvert.DeserializeObject<TResponse>(result);
     }
 
     private async Task ThrowException(HttpResponseMessage response)

@@ -19,15 +19,13 @@ public class ResourceService : BaseService, IResourceService
 
     public async Task<List<Resource>> GetAll(CancellationToken cancellation)
     {
-        var result = await SendGet<List<Resource>>("Resources", cancellation);
-
-        return result;
+        return await SendGet<List<Resource>>("Resources", cancellation);
     }
 
     public async Task<Resource> Create(ResourceCreationInformation creationInfo, CancellationToken cancellation)
     {
         var result = await SendPost<ResourceCreationInformation, ResponseResult<Resource>>(
-            $"Resources",
+            "Resources",
             creationInfo,
             cancellation);
 

@@ -6,7 +6,7 @@ using CalreLio.ProjectPublisher.API.Client.Services.Interfaces;
 
 namespace CalreLio.ProjectPublisher.API.Client.Services;
 
-public class SettingsService : BaseService, Interfaces.ISettingsService
+public class SettingsService : BaseService, ISettingsService
 {
     public SettingsService(ILogger logger, IRequestService requestService, IAuthorizationProvider authorizationProvider)
         : base(logger, requestService, authorizationProvider)
@@ -15,8 +15,6 @@ public class SettingsService : BaseService, Interfaces.ISettingsService
 
     public async Task<Settings> GetAsync(CancellationToken cancellationToken)
     {
-        var result = await SendGet<Settings>("settings", cancellationToken);
-        
-        return result;
+        return await SendGet<Settings>("settings", cancellationToken);
     }
 }

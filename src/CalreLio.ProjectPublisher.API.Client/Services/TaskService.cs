@@ -16,7 +16,6 @@ namespace CalreLio.ProjectPublisher.API.Client.Services
         public TaskService(ILogger logger, IRequestService requestService, IAuthorizationProvider authorizationProvider)
             : base(logger, requestService, authorizationProvider)
         {
-            ;
         }
 
         public Task<List<TaskBulkResult>> Create(Guid projectId, List<TaskCreationInformation> creationInfos,

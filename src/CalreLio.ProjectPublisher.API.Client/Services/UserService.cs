@@ -11,12 +11,11 @@ namespace CalreLio.ProjectPublisher.API.Client.Services
         public UserService(ILogger logger, IRequestService requestService, IAuthorizationProvider authorizationProvider)
             : base(logger, requestService, authorizationProvider)
         {
-            ;
         }
 
         public async Task<User> Me(CancellationToken cancellation)
         {
-            return await SendGet<User>($"me", cancellation);
+            return await SendGet<User>("me", cancellation);
         }
     }
 }

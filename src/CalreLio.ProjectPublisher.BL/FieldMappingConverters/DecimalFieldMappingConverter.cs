@@ -12,12 +12,12 @@ namespace CalreLio.ProjectPublisher.BL.FieldMappingConverters
 
             if (sourceValue.Type == SourceFieldType.Duration)
             {
-                convertedValue = Math.Round((decimal)((sourceValue.Value is DurationValue c ? c.Hours : (int)sourceValue.Value) * 1 / 480.0), 2);
+                convertedValue = Math.Round((decimal)((sourceValue.Value is DurationValue c ? c.Hours : (int)sourceValue.Value) / 480.0), 2);
                 result = true;
             }
             else if (sourceValue.Type == SourceFieldType.Work)
             {
-                convertedValue = Math.Round((decimal)((double)sourceValue.Value * 1 / 60.0), 2);
+                convertedValue = Math.Round((decimal)((double)sourceValue.Value / 60.0), 2);
                 result = true;
             }
             else if (sourceValue.Value is int i)

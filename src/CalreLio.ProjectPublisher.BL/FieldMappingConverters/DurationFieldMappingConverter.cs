@@ -14,7 +14,7 @@ namespace CalreLio.ProjectPublisher.BL.FieldMappingConverters
             if (sourceValue.Type == SourceFieldType.Duration)
             {
                 var hours = sourceValue.Value is DurationValue c ? c.Hours : (int)sourceValue.Value;
-                convertedValue = Math.Round((decimal)(hours * 1 / 480.0), 2);
+                convertedValue = Math.Round((decimal)(hours / 480.0), 2);
                 result = true;
             }
             else if (sourceValue.Type == SourceFieldType.Text

@@ -12,12 +12,12 @@ namespace CalreLio.ProjectPublisher.BL.FieldMappingConverters
 
             if (sourceValue.Type == SourceFieldType.Duration)
             {
-                convertedValue = (int)((sourceValue.Value is DurationValue c ? c.Hours : (int)sourceValue.Value) * 1 / 480.0);
+                convertedValue = (int)((sourceValue.Value is DurationValue c ? c.Hours : (int)sourceValue.Value) / 480.0);
                 result = true;
             }
             else if (sourceValue.Type == SourceFieldType.Work)
             {
-                convertedValue = (int)((double)sourceValue.Value * 1 / 60);
+                convertedValue = (int)((double)sourceValue.Value / 60);
                 result = true;
             }
             else if (sourceValue.Value is int i)

@@ -13,7 +13,7 @@ namespace CalreLio.ProjectPublisher.BL.FieldMappingConverters
 
             if (sourceValue.Type == SourceFieldType.Work)
             {
-                convertedValue = Math.Round((decimal)((double)sourceValue.Value * 1 / 60), 2);
+                convertedValue = Math.Round((decimal)((double)sourceValue.Value / 60), 2);
                 result = true;
             }
             else if (sourceValue.Type == SourceFieldType.Text

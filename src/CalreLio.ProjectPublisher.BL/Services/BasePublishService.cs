@@ -22,14 +22,14 @@ namespace CalreLio.ProjectPublisher.BL.Services
     {
         private const int PredecessorFieldId = 188743727;
 
-        protected readonly Microsoft.Extensions.Logging.ILogger _logger;
+        protected readonly ILogger _logger;
         protected readonly IProgressService _progressService;
-        protected readonly CalreLio.ProjectPublisher.API.Client.Services.IUserService _userService;
+        protected readonly IUserService _userService;
         protected readonly ISourceProjectService _sourceProjectService;
         protected readonly ITargetProjectService _targetProjectService;
         protected readonly ITargetResourceService _targetResourceService;
         protected readonly ITargetFieldService _targetFieldService;
-        protected readonly CalreLio.ProjectPublisher.BL.Services.Interfaces.ITargetSettingsService _targetSettingsService;
+        protected readonly ITargetSettingsService _targetSettingsService;
         protected abstract bool LinkResources { get; }
         protected abstract bool GenerateNewTaskIds { get; }
         protected abstract bool LimitTaskHierarchy { get; }
@@ -37,23 +37,23 @@ namespace CalreLio.ProjectPublisher.BL.Services
         protected abstract bool SetBaselineFields { get; }
 
         protected BasePublishService(
-            Microsoft.Extensions.Logging.ILogger logger,
+            ILogger logger,
             IProgressService progressService,
-            CalreLio.ProjectPublisher.API.Client.Services.IUserService userService,
+            IUserService userService,
             ISourceProjectService sourceProjectService,
             ITargetProjectService targetProjectService,
             ITargetResourceService targetResourceService,
             ITargetFieldService targetFieldService,
-            CalreLio.ProjectPublisher.BL.Services.Interfaces.ITargetSettingsService targetSettingsService)
+            ITargetSettingsService targetSettingsService)
         {
-            this._logger = logger;
-            this._progressService = progressService;
-            this._userService = userService;
-            this._sourceProjectService = sourceProjectService;
-            this._targetProjectService = targetProjectService;
-            this._targetResourceService = targetResourceService;
-            this._targetFieldService = targetFieldService;
-            this._targetSettingsService = targetSettingsService;
+            _logger = logger;
+            _progressService = progressService;
+            _userService = userService;
+            _sourceProjectService = sourceProjectService;
+            _targetProjectService = targetProjectService;
+            _targetResourceService = targetResourceService;
+            _targetFieldService = targetFieldService;
+            _targetSettingsService = targetSettingsService;
         }
 
         public async Task<TargetProject> Publish(
@@ -211,7 +211,7 @@ namespace CalreLio.ProjectPublisher.BL.Services
                         }
                         catch (ApiException ex)
                         {
-                            _logger.LogError(ex, $"Unable to link resource: " + (ex.FriendlyMessage ?? ex.Message));
+                            _logger.LogError(ex, "Unable to link resource: " + (ex.FriendlyMessage ?? ex.Message));
 
                             _progressService.SetProgress($"Unable to process resource \"{mapping.SourceName}\" - {i + 1} of {resourcesToProcess.Count}: target resource could not be linked", progress);
 
@@ -378,7 +378,7 @@ namespace CalreLio.ProjectPublisher.BL.Services
             var successCount = tasks.Count(s => s.Item3.Status == TaskPublishStatus.Success);
             var errorCount = tasks.Count(s => s.Item3.Status == TaskPublishStatus.Failed);
 
-            this._progressService.SetProgress($"{successCount} of {sourceTasks.Count} tasks successfully created." + (errorCount > 0 ? $" {errorCount} errors." : string.Empty), PublishStepProgress.CreateTasksFinish);
+            _progressService.SetProgress($"{successCount} of {sourceTasks.Count} tasks successfully created." + (errorCount > 0 ? $" {errorCount} errors." : string.Empty), PublishStepProgress.CreateTasksFinish);
 
             _logger.LogInformation($"{successCount} of {sourceTasks.Count} tasks successfully created." + (errorCount > 0 ? $" {errorCount} tasks processed with errors." : string.Empty));
 

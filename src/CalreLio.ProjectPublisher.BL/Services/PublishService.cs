@@ -63,7 +63,7 @@ namespace CalreLio.ProjectPublisher.BL.Services
 
             if (settings.SetProjectDates)
             {
-                _logger.LogInformation($"Update project");
+                _logger.LogInformation("Update project");
                 await _targetProjectService.Update(targetProject.Id, sourceProject, cancellation);
             }
         }

@@ -431,7 +431,7 @@ namespace CalreLio.ProjectPublisher.BL.Services
         {
             try
             {
-                return Convert.ToBoolean(task.EffortDriven != null && Convert.ToBoolean(task.EffortDriven));
+                return task.EffortDriven != null && Convert.ToBoolean(task.EffortDriven);
             }
             catch
             {

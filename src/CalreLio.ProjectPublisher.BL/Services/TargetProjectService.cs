@@ -105,7 +105,7 @@ namespace CalreLio.ProjectPublisher.BL.Services
             return GetTaskBulkResult(bulkResults);
         }
 
-        private List<TargetTaskBulkResult> GetTaskBulkResult(List<API.Client.Models.Mutations.TaskBulkResult> bulkResults)
+        private List<TargetTaskBulkResult> GetTaskBulkResult(List<TaskBulkResult> bulkResults)
         {
             var results = new List<TargetTaskBulkResult>();
             foreach (var bulkResult in bulkResults)
@@ -205,8 +205,8 @@ namespace CalreLio.ProjectPublisher.BL.Services
             }
             else
             {
-                _logger.LogWarning($"Unable to set project \"Start\" date: source project does not have such value");
-                _progressService.SetProgress($"Unable to set project \"Start\" date: source project does not have such value");
+                _logger.LogWarning("Unable to set project \"Start\" date: source project does not have such value");
+                _progressService.SetProgress("Unable to set project \"Start\" date: source project does not have such value");
             }
 
             if (sourceProject.FinishDate is not null)
@@ -217,8 +217,8 @@ namespace CalreLio.ProjectPublisher.BL.Services
             }
             else
             {
-                _logger.LogWarning($"Unable to set project \"Finish\" date: source project does not have such value");
-                _progressService.SetProgress($"Unable to set project \"Finish\" date: source project does not have such value");
+                _logger.LogWarning("Unable to set project \"Finish\" date: source project does not have such value");
+                _progressService.SetProgress("Unable to set project \"Finish\" date: source project does not have such value");
             }
 
             await _projectService.Update(targetProjectId, updateInfo, cancellation);

@@ -56,12 +56,25 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
 
         public void Init(List<FieldMapping> fieldMappings, List<TargetField> targetFields)
         {
-            _targetFields = targetFields.Where(e => !_skipFieldKeys.Contains(e.Key)).ToList().Where(e => !_skipFieldTypes.Contains(e.Type)).ToList().Where(e => "Progress".Equals(e.Key) || e.MinValue == null).ToList().Where(e => e.Type != TargetFieldType.Choice || e.Options == null)
-                .Union(new[] { new TargetField { Key = string.Empty, Label = string.Empty } }).OrderBy(e => e.Label).ToList();
+            _targetFields = targetFields
+                .Where(e => !_skipFieldKeys.Contains(e.Key))
+                .Where(e => !_skipFieldTypes.Contains(e.Type))
+                .Where(e => "Progress".Equals(e.Key) || e.MinValue == null)
+                .Where(e => e.Type != TargetFieldType.Choice || e.Options == null)
+                .Union(new[] { new TargetField { Key = string.Empty, Label = string.Empty } })
+                .OrderBy(e => e.Label)
+                .ToList();
             var targetFieldByKey = _targetFields.ToDictionary(e => e.Key);
-            _fieldMappings = fieldMappings.Select(e => { var targetField = !string.IsNullOrEmpty(e.TargetKey) && targetFieldByKey.ContainsKey(e.TargetKey) ? targetFieldByKey[e.TargetKey] : null; return new FieldMapping
+            _fieldMappings = fieldMappings.Select(e =>
             {
-                SourceId = e.SourceId, SourceName = e.SourceName, TargetKey = targetField != null ? targetField.Key : string.Empty, TargetLabel = targetField != null ? targetField.Label : string.Empty };
+                var targetField = !string.IsNullOrEmpty(e.TargetKey) && targetFieldByKey.ContainsKey(e.TargetKey) ? targetFieldByKey[e.TargetKey] : null;
+                return new FieldMapping
+                {
+                    SourceId = e.SourceId,
+                    SourceName = e.SourceName,
+                    TargetKey = targetField != null ? targetField.Key : string.Empty,
+                    TargetLabel = targetField != null ? targetField.Label : string.Empty
+                };
             }).ToList();
         }
 
