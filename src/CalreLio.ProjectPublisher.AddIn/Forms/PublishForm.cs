@@ -362,7 +362,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms
         {
             if (_ctsPublish != null && MessageBox.Show(
                 "You are about to cancel publish. Do you want to proceed?",
-                "Project Publisher",
+                Messages.MessageBoxCaption,
                 MessageBoxButtons.YesNo,
                 MessageBoxIcon.Question) == DialogResult.Yes)
             {

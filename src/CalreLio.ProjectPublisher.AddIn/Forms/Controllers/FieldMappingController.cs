@@ -224,7 +224,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
             }
             
             var fieldMapping = (FieldMapping)_gvFields.Rows[_gvFields.SelectedCells[0].RowIndex].DataBoundItem;
-            if (MessageBox.Show($"Mapping \"{fieldMapping.SourceName}\" -> \"{fieldMapping.TargetLabel}\" will be deleted. Do you want to proceed?", "Project Publisher", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+            if (MessageBox.Show($"Mapping \"{fieldMapping.SourceName}\" -> \"{fieldMapping.TargetLabel}\" will be deleted. Do you want to proceed?", Messages.MessageBoxCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
                 _fieldMappings.Remove(fieldMapping);
                 var currentMappings = (List<FieldMapping>)_gvFields.DataSource;

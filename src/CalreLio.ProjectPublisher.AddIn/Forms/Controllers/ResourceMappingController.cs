@@ -267,7 +267,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
                 catch (Exception exception)
                 {
                     _logger.LogError(exception, "Unable to save resource mapping to file {file}", sfdSaveFile.FileName);
-                    MessageBox.Show("Unable to save resource mapping to file " + sfdSaveFile.FileName, "Project Publisher", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show("Unable to save resource mapping to file " + sfdSaveFile.FileName, Messages.MessageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
         }
