@@ -308,7 +308,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
 
         private void llLoadFromCsv_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            var fdlg = new OpenFileDialog { Filter = "CSV Files (*.csv)|*.csv" };
+            using var fdlg = new OpenFileDialog { Filter = "CSV Files (*.csv)|*.csv" };
             if (fdlg.ShowDialog() == DialogResult.OK)
             {
                 List<FieldMapping> data;
@@ -376,7 +376,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
 
         private void llSaveToCsv_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            var fdlg = new SaveFileDialog { OverwritePrompt = false, Filter = "CSV Files (*.csv)|*.csv" };
+            using var fdlg = new SaveFileDialog { OverwritePrompt = false, Filter = "CSV Files (*.csv)|*.csv" };
             if (fdlg.ShowDialog() == DialogResult.OK)
             {
                 var fieldMapping = GetFieldMapping();

@@ -201,7 +201,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
 
         private void llLoadFromCsv_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            OpenFileDialog ofdMappingFile = new OpenFileDialog
+            using OpenFileDialog ofdMappingFile = new OpenFileDialog
             {
                 Filter = "CSV Files (*.csv)|*.csv"
             };
@@ -252,7 +252,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms.Controllers
 
         private void llSaveToCsv_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            SaveFileDialog sfdSaveFile = new SaveFileDialog
+            using SaveFileDialog sfdSaveFile = new SaveFileDialog
             {
                 OverwritePrompt = false,
                 Filter = "CSV Files (*.csv)|*.csv"
