@@ -183,11 +183,18 @@ namespace CalreLio.ProjectPublisher.Tests
             Next(1);
             var unlink = Control<Button>("btnUnlink");
             var linkedState = (unlink.Visible, Control<ComboBox>("ddlProjects").Enabled, Control<Label>("lblProjectConnectionInfo").Text);
+            _server.Tenant.UnlinkProject((string)project["id"]);
+            Ui.Answer("Yes");
+            unlink.PerformClick();
+            Ui.Until(() => unlink.Enabled && (Ui.MessageBoxTexts.Count == 2 || !unlink.Visible));
+            var refusedState = (unlink.Visible, Control<ComboBox>("ddlProjects").Enabled, Ui.MessageBoxTexts.Last());
+            _server.Tenant.LinkProject((string)project["id"], new JObject { ["ProjectId"] = (string)_plan["guid"], ["FileName"] = "Office Move" });
             Ui.Answer("Yes");
             unlink.PerformClick();
             Ui.Until(() => !unlink.Visible);
 
             Assert.Equal((true, false, string.Format(Messages.LabelLinkAlreadyConnected, "Linked")), linkedState);
+            Assert.Equal((true, false, string.Format(Messages.MessageBoxUnlinkFailed, "Project \"Linked\" is not linked")), refusedState);
             Assert.Empty(_server.Tenant.GetProject((string)project["id"])["sourceInfos"]);
             Assert.True(Control<ComboBox>("ddlProjects").Enabled);
         });
@@ -304,15 +311,26 @@ namespace CalreLio.ProjectPublisher.Tests
         });
 
         [Fact]
-        public void ImportRunsFromNextToCompleted() => Ui.Run(() =>
+        public void ImportRunsFromNextToCompletedOrIsCancelled() => Ui.Run(() =>
         {
+            OpenWizard();
+            ToFieldMapping("Cancelled Move");
+            _server.ThrottleNextRequests(1);
+            Control<Button>("btnNext").PerformClick();
+            Ui.Answer("Yes");
+            Control<Button>("btnCancelPublish").PerformClick();
+            Ui.Until(() => Control<Label>("lblProgress").Text != "Importing...");
+            var cancelled = (Control<Label>("lblProgress").Text, Control<TextBox>("txtProgressMessages").Lines.Last());
+            _form.Dispose();
+
             OpenWizard();
             ToFieldMapping("Office Move");
 
             Control<Button>("btnNext").PerformClick();
             Ui.Until(() => Control<Label>("lblProgress").Text != "Importing...");
 
-            var project = _server.Tenant.Projects.Single();
+            var project = _server.Tenant.Projects.Single(p => (string)p["attributes"]["Name"] == "Office Move");
+            Assert.Equal(("Failed", "Cancelled"), cancelled);
             var tasks = _server.Tenant.GetTasks((string)project["id"]);
             Assert.Equal("Completed", Control<Label>("lblProgress").Text);
             Assert.Equal(6, tasks.Count);

@@ -281,7 +281,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms
                 MessageBoxButtons.YesNo,
                 MessageBoxIcon.Question) == DialogResult.Yes)
             {
-                using (var context = StartLoading(btnBack, btnNext, ddlProjects, btnUnlink))
+                using (var context = StartLoading(btnBack, btnNext, btnUnlink))
                 {
                     SourceProject currentProject = await _sourceProjectService.GetCurrentProject(context.Cancellation);
 
@@ -295,6 +295,12 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms
                     catch (ApiException ex)
                     {
                         _logger.LogError(ex, "Unable to unlink project {projectName}", currentProject.Name);
+                        MessageBox.Show(
+                            string.Format(Messages.MessageBoxUnlinkFailed, ex.GetMessage()),
+                            Messages.MessageBoxCaption,
+                            MessageBoxButtons.OK,
+                            MessageBoxIcon.Error);
+                        return;
                     }
 
                     ddlProjects.SelectedItem = null;
@@ -642,6 +648,7 @@ namespace CalreLio.ProjectPublisher.AddIn.Forms
                 {
                     txtProgressMessages.AppendText("Cancelled");
                     _logger.LogWarning("Publish has been cancelled");
+                    failed = true;
                 }
                 catch (ApiException ex)
                 {

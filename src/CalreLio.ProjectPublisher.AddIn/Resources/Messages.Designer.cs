@@ -65,6 +65,8 @@ namespace CalreLio.ProjectPublisher.AddIn.Resources
 
         public static string MessageBoxLoadFieldMappingSkipped => ResourceManager.GetString("MessageBoxLoadFieldMappingSkipped", Culture);
 
+        public static string MessageBoxUnlinkFailed => ResourceManager.GetString("MessageBoxUnlinkFailed", Culture);
+
         public static string MessageBoxPublishFailed => ResourceManager.GetString("MessageBoxPublishFailed", Culture);
 
         public static string MessageBoxClosePublishWindow => ResourceManager.GetString("MessageBoxClosePublishWindow", Culture);
