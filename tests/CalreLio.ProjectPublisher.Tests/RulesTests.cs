@@ -123,13 +123,13 @@ namespace CalreLio.ProjectPublisher.Tests
                 new JObject { ["name"] = "B", ["duration"] = "1 day" },
                 new JObject { ["name"] = "C", ["duration"] = "1 day", ["predecessors"] = "1,2SS" },
                 new JObject { ["name"] = "D", ["duration"] = "1 day", ["predecessors"] = "1FF+3 days,2SF-2w" },
-                new JObject { ["name"] = "E", ["duration"] = "1 day", ["predecessors"] = "1FS+4h,2FS+1mo" });
+                new JObject { ["name"] = "E", ["duration"] = "1 day", ["predecessors"] = "1FS+16h,2FS+1mo" });
 
             var predecessors = tasks.Skip(3).Select(t => t.PredecessorTasks.Select(p => (p.Name, p.Type, p.Lag))).ToList();
 
             Assert.Equal(new[] { ("A", PredecessorType.FS, 0), ("B", PredecessorType.SS, 0) }, predecessors[0]);
             Assert.Equal(new[] { ("A", PredecessorType.FF, 3), ("B", PredecessorType.SF, -10) }, predecessors[1]);
-            Assert.Equal(new[] { ("A", PredecessorType.FS, 0), ("B", PredecessorType.FS, 20) }, predecessors[2]);
+            Assert.Equal(new[] { ("A", PredecessorType.FS, 2), ("B", PredecessorType.FS, 20) }, predecessors[2]);
         }
 
         [Fact]

@@ -643,7 +643,7 @@ namespace CalreLio.ProjectPublisher.BL.Services
 
         private double GetLagPeriodMultiplier(string period)
         {
-            int multiplier = 1;
+            double multiplier = 1;
             period = period.ToLower();
 
             switch (period)
@@ -657,7 +657,7 @@ namespace CalreLio.ProjectPublisher.BL.Services
                 case "hour":
                 case "h":
                 case "hrs":
-                    multiplier = 0;
+                    multiplier = 1.0 / 8;
                     break;
                 case "weeks":
                 case "week":
