@@ -20,6 +20,13 @@ namespace CalreLio.ProjectPublisher.Tests
             File.Delete(_csvFile);
         }
 
+        private class ReversedBytes : IEncryptionService
+        {
+            public byte[] Encrypt(byte[] bytes) => Enumerable.Reverse(bytes).ToArray();
+
+            public byte[] Decrypt(byte[] encryptedBytes) => Enumerable.Reverse(encryptedBytes).ToArray();
+        }
+
         [Fact]
         public void FieldMappingCsvIsSavedMergedAndLoaded()
         {
@@ -75,10 +82,13 @@ namespace CalreLio.ProjectPublisher.Tests
             var credential = await new CredentialService(storage, new EncryptionService()).GetCredential(default);
             await storage.Save(Encoding.UTF8.GetBytes("not encrypted"), "cred.dat", default);
             var unreadable = await new CredentialService(storage, new EncryptionService()).GetCredential(default);
+            await new CredentialService(storage, new ReversedBytes()).Save(credential, default);
+            var readWithAnotherEncryption = await new CredentialService(storage, new ReversedBytes()).GetCredential(default);
 
             Assert.DoesNotContain("secret-token", Encoding.UTF8.GetString(stored));
             Assert.Equal(("secret-token", "demo", "http://127.0.0.1:5080"), (credential.Token, credential.TenantInfo.Tenant, credential.TenantInfo.WebUrl));
             Assert.Null(unreadable);
+            Assert.Equal("secret-token", readWithAnotherEncryption.Token);
         }
     }
 }

@@ -75,7 +75,7 @@ namespace CalreLio.ProjectPublisher.BL.Services
 
         private Task WriteSerializedCredentials(string serializedCredential, CancellationToken cancellation)
         {
-            var fileBytes = ProtectedData.Protect(Encoding.UTF8.GetBytes(serializedCredential), null, DataProtectionScope.CurrentUser);
+            var fileBytes = _encryptionService.Encrypt(Encoding.UTF8.GetBytes(serializedCredential));
 
             return _fileStorageService.Save(fileBytes, CredentialFileName, cancellation);
         }
