@@ -428,7 +428,7 @@ namespace CalreLio.ProjectPublisher.BL.Services
                     continue;
                 }
 
-                var creationResult = tasksCreationResult.FirstOrDefault(s => s.Task.Id == taskInfo.Item2.Id || s.Task.ExternalId == taskInfo.Item2.Id) ?? tasksCreationResult[i];
+                var creationResult = tasksCreationResult.FirstOrDefault(s => s.Task.Id == taskInfo.Item2.Id || s.Task.ExternalId == taskInfo.Item2.Id) ?? tasksCreationResult[creationInfos.IndexOf(taskInfo.Item2)];
 
                 if (string.IsNullOrEmpty(creationResult.Error))
                 {
