@@ -115,6 +115,7 @@ public class RetryHttpMessageHandler : HttpClientHandler
                     _logger.LogWarning("Throttling retry for URL {failedUrl} {currentAttempt} of {maxAttempts} in {retryAfterSeconds} seconds",
                         request.RequestUri, currentAttempt, RetryHttpMessageSettings.RetryCount, retryAfterInSecond);
 
+                    response.Dispose();
                     await Task.Delay(retryAfterInSecond * 1000, cancellationToken);
                     currentAttempt++;
 
@@ -127,6 +128,7 @@ public class RetryHttpMessageHandler : HttpClientHandler
                     _logger.LogWarning("Retry for url {failedUrl} {currentAttempt} of {maxAttempts} in {retryAfterSeconds} seconds. Error: {knownErrorMessage}",
                         request.RequestUri, currentAttempt, RetryHttpMessageSettings.RetryCount, retryAfterInSecond, knownErrorMessage);
 
+                    response.Dispose();
                     await Task.Delay(retryAfterInSecond * 1000, cancellationToken);
                     currentAttempt++;
 
