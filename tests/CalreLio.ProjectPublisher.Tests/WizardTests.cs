@@ -170,7 +170,8 @@ namespace CalreLio.ProjectPublisher.Tests
         {
             _server.EnableMppFileIntegration();
             var project = _server.Tenant.CreateProject(new JObject { ["attributes"] = new JObject { ["Name"] = "Linked" } });
-            _server.Tenant.LinkProject((string)project["id"], new JObject { ["ProjectId"] = (string)_plan["guid"], ["FileName"] = "Office Move" });
+            var fileLink = new JObject { ["ProjectId"] = (string)_plan["guid"], ["FileName"] = "Office Move" };
+            _server.Tenant.LinkProject((string)project["id"], fileLink);
             StartAddIn(TestSupport.Credential(_server));
             var sourceProjects = Get<ISourceProjectService>();
             var sourceProject = sourceProjects.GetCurrentProject(default);
@@ -188,7 +189,7 @@ namespace CalreLio.ProjectPublisher.Tests
             unlink.PerformClick();
             Ui.Until(() => unlink.Enabled && (Ui.MessageBoxTexts.Count == 2 || !unlink.Visible));
             var refusedState = (unlink.Visible, Control<ComboBox>("ddlProjects").Enabled, Ui.MessageBoxTexts.Last());
-            _server.Tenant.LinkProject((string)project["id"], new JObject { ["ProjectId"] = (string)_plan["guid"], ["FileName"] = "Office Move" });
+            _server.Tenant.LinkProject((string)project["id"], fileLink);
             Ui.Answer("Yes");
             unlink.PerformClick();
             Ui.Until(() => !unlink.Visible);
